@@ -221,7 +221,7 @@ internal sealed class CalendarControl : UserControl
     private Label thursdayLabel;
     private Label fridayLabel;
     private Label saturdayLabel;
-    private DayCell2[,] dayCells;
+    private CalendarDay[,] dayCells;
 
     private bool resizing;
     private bool showWeekdayLabels;
@@ -233,16 +233,16 @@ internal sealed class CalendarControl : UserControl
 
     private void DayCell_Click(object sender, EventArgs e)
     {
-        var vwPainel = (DayCell2)sender;
+        var vwPainel = (CalendarDay)sender;
 
         // Days shown from adjacent months cannot be picked.
-        if (vwPainel.dgd() == CellState.OtherMonth)
+        if (vwPainel.GetState() == CellState.OtherMonth)
         {
             return;
         }
 
         // Clicking the already selected cell neither changes the marks nor raises DateChanged.
-        if (selectedRow == vwPainel.lm() && selectedColumn == vwPainel.ln())
+        if (selectedRow == vwPainel.GetRow() && selectedColumn == vwPainel.GetColumn())
         {
             return;
         }
@@ -254,31 +254,31 @@ internal sealed class CalendarControl : UserControl
         {
             for (coluna = 0; coluna < 7; coluna++)
             {
-                dayCells[linha, coluna].ln(false);
+                dayCells[linha, coluna].SetSelected(false);
             }
         }
 
         if (selectOnClick)
         {
-            vwPainel.ln(true);
+            vwPainel.SetSelected(true);
         }
 
-        selectedRow = vwPainel.lm();
-        selectedColumn = vwPainel.ln();
+        selectedRow = vwPainel.GetRow();
+        selectedColumn = vwPainel.GetColumn();
         var args = new DateChangedEventArgs();
         // The date is built from the shown year and month, which are always those of an in-month
         // cell because other-month cells return above.
-        var data = new DateTime(displayYear, displayMonth, vwPainel.dgj());
-        args.dfm = vwPainel.dgj();
-        args.dfn = data;
-        selectedDay = vwPainel.dgj();
+        var data = new DateTime(displayYear, displayMonth, vwPainel.GetDay());
+        args.Day = vwPainel.GetDay();
+        args.Date = data;
+        selectedDay = vwPainel.GetDay();
         selectedDate = data;
         OnDateChanged(args);
     }
 
     private void DayCell_DoubleClick(object sender, EventArgs e)
     {
-        var vwPainel = (DayCell2)sender;
+        var vwPainel = (CalendarDay)sender;
 
         OnDoubleClick(e);
     }
@@ -289,21 +289,21 @@ internal sealed class CalendarControl : UserControl
     /// </summary>
     private void DayCell_MouseDown(object sender, MouseEventArgs e)
     {
-        var vwPainel = (DayCell2)sender;
+        var vwPainel = (CalendarDay)sender;
         OnMouseDown(e);
     }
 
     private void DayCell_MouseUp(object sender, MouseEventArgs e)
     {
-        var vwPainel = (DayCell2)sender;
+        var vwPainel = (CalendarDay)sender;
         OnMouseUp(e);
     }
     private void DayCell_MouseEnter(object sender, EventArgs e)
     {
-        var vwPainel = (DayCell2)sender;
+        var vwPainel = (CalendarDay)sender;
 
         // hovering is true over adjacent-month cells and false over in-month cells.
-        if (vwPainel.dgd() == CellState.OtherMonth)
+        if (vwPainel.GetState() == CellState.OtherMonth)
         {
             hovering = true;
         }
@@ -317,7 +317,7 @@ internal sealed class CalendarControl : UserControl
 
     private void DayCell_MouseLeave(object sender, EventArgs e)
     {
-        var vwPainel = (DayCell2)sender;
+        var vwPainel = (CalendarDay)sender;
         OnMouseLeave(e);
     }
 
@@ -479,8 +479,8 @@ internal sealed class CalendarControl : UserControl
         {
             var args = new DateChangedEventArgs();
             var data = new DateTime(ano, mes, dia);
-            args.dfm = dia;
-            args.dfn = data;
+            args.Day = dia;
+            args.Date = data;
             selectedDay = dia;
             OnDateChanged(args);
             // displayYear and displayMonth are updated only after the DateChanged handlers have
@@ -518,8 +518,9 @@ internal sealed class CalendarControl : UserControl
     protected override void OnResize(EventArgs e)
     {
         // LayoutCalendar sets resizing while it moves and resizes the children; resize
-        // notifications arriving meanwhile return without laying out again.
-        if (resizing )
+        // notifications arriving meanwhile return without laying out again, and so do those
+        // before the cells exist (Mono's auto-scaling resizes inside InitializeComponent).
+        if (resizing || dayCells == null)
         {
             return;
         }
@@ -587,42 +588,42 @@ internal sealed class CalendarControl : UserControl
 
         sundayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         sundayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        sundayLabel.BackColor = CalendarPalette.vb;
-        sundayLabel.ForeColor = CalendarPalette.vc;
+        sundayLabel.BackColor = CalendarPalette.SundayBackColor;
+        sundayLabel.ForeColor = CalendarPalette.SundayForeColor;
         sundayLabel.Height = weekdayPanel.Height;
         mondayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         mondayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        mondayLabel.BackColor = CalendarPalette.vd;
-        mondayLabel.ForeColor = CalendarPalette.ve;
+        mondayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+        mondayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
         mondayLabel.Height = weekdayPanel.Height;
 
         //weekday
         tuesdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         tuesdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        tuesdayLabel.BackColor = CalendarPalette.vd;
-        tuesdayLabel.ForeColor = CalendarPalette.ve;
+        tuesdayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+        tuesdayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
         tuesdayLabel.Height = weekdayPanel.Height;
         wednesdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         wednesdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        wednesdayLabel.BackColor = CalendarPalette.vd;
-        wednesdayLabel.ForeColor = CalendarPalette.ve;
+        wednesdayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+        wednesdayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
         wednesdayLabel.Height = weekdayPanel.Height;
         thursdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         thursdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        thursdayLabel.BackColor = CalendarPalette.vd;
-        thursdayLabel.ForeColor = CalendarPalette.ve;
+        thursdayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+        thursdayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
         thursdayLabel.Height = weekdayPanel.Height;
         fridayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         fridayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        fridayLabel.BackColor = CalendarPalette.vd;
-        fridayLabel.ForeColor = CalendarPalette.ve;
+        fridayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+        fridayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
         fridayLabel.Height = weekdayPanel.Height;
 
         //weekend
         saturdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9f, FontStyle.Bold, GraphicsUnit.Point, Convert.ToByte(128));
         saturdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-        saturdayLabel.BackColor = CalendarPalette.uz;
-        saturdayLabel.ForeColor = CalendarPalette.va;
+        saturdayLabel.BackColor = CalendarPalette.SaturdayBackColor;
+        saturdayLabel.ForeColor = CalendarPalette.SaturdayForeColor;
         saturdayLabel.Height = weekdayPanel.Height;
 
         weekdayLabels = new Label[7];
@@ -643,13 +644,13 @@ internal sealed class CalendarControl : UserControl
 
         // Six rows fit any month. A 31-day month starting on Saturday uses 1 day in row 1, 28 in
         // rows 2 to 5 and the last 2 in row 6.
-        dayCells = new DayCell2[6, 7];
+        dayCells = new CalendarDay[6, 7];
 
         for (int linha = 0; linha <= 5; linha++)
         {
             for (int coluna = 0; coluna <= 6; coluna++)
             {
-                dayCells[linha, coluna] = new DayCell2();
+                dayCells[linha, coluna] = new CalendarDay();
                 daysPanel.Controls.Add(dayCells[linha, coluna]);
                 dayCells[linha, coluna].Click += DayCell_Click;
                 dayCells[linha, coluna].DoubleClick += DayCell_DoubleClick;
@@ -764,7 +765,7 @@ internal sealed class CalendarControl : UserControl
             // Marks are re-applied after layout when a day is selected and select-on-click is on.
             if (selectedDay > 0 && selectOnClick)
             {
-                FindCell(selectedDay).ln(true);
+                FindCell(selectedDay).SetSelected(true);
             }
         }
 
@@ -814,16 +815,16 @@ internal sealed class CalendarControl : UserControl
                 for (int c = 0; c <= 6; c++)
                 {
                     var px = dayCells[l, c];
-                    px.lm (l);
-                    px.ln (c);
-                    px.ln (false);
+                    px.SetRow (l);
+                    px.SetColumn (c);
+                    px.SetSelected (false);
                     int sem = c + 1;
                     DayInfo diaInfo;
-                    diaInfo = calendarModel .FindCellInColumnOnWeekdayNumber(lin, sem);
+                    diaInfo = calendarModel .FindCellInRowOnWeekdayNumber(lin, sem);
 
                     if (diaInfo == null)
                     {
-                        px.lm(CellState.OtherMonth);
+                        px.SetState(CellState.OtherMonth);
 
                         if (primeiroDiaMesEncontrado)
                         {
@@ -835,16 +836,16 @@ internal sealed class CalendarControl : UserControl
                         // same weekday column.
                         if (mesanterior)
                         {
-                            diaInfo = dtProx.FindCellInColumnOnWeekdayNumber(dia, sem);
-                            px.lo(diaInfo.dzu());
+                            diaInfo = dtProx.FindCellInRowOnWeekdayNumber(dia, sem);
+                            px.SetDay(diaInfo.GetDayNumber());
                         }
                         else
                         {
                             // Leading empty cells come before the first day of the month, so they
                             // take the days in the last row of the previous month at the same
                             // weekday column.
-                            diaInfo = dtAnt.FindCellInColumnOnWeekdayNumber(dtAnt.LastRow(), sem);
-                            px.lo(diaInfo.dzu());
+                            diaInfo = dtAnt.FindCellInRowOnWeekdayNumber(dtAnt.LastRow(), sem);
+                            px.SetDay(diaInfo.GetDayNumber());
                         }
                     }
                     else
@@ -853,53 +854,53 @@ internal sealed class CalendarControl : UserControl
 
                         if (sem.Equals(1))
                         {
-                            px.lm(CellState.Sunday);
+                            px.SetState(CellState.Sunday);
                         }
                         else if (sem.Equals(7))
                         {
-                            px.lm(CellState.Saturday);
+                            px.SetState(CellState.Saturday);
                         }
                         else
                         {
-                            px.lm(CellState.Weekday);
+                            px.SetState(CellState.Weekday);
                         }
 
-                        px.lo(diaInfo.dzu());
+                        px.SetDay(diaInfo.GetDayNumber());
 
                         // Today's state replaces the Sunday or Saturday state set above. It
                         // applies only when the shown month is the current month.
                         if (vdAno.Equals (hoje.Year) &&  vdMes.Equals(hoje.Month))
                         {
-                            int diaem = diaInfo.dzu();
+                            int diaem = diaInfo.GetDayNumber();
 
                             if (diaem.Equals (hoje.Day))
                             {
-                                px.lm(CellState.Today);
+                                px.SetState(CellState.Today);
 
                                 if (inicio )
                                 {
-                                    px.ln (true);
+                                    px.SetSelected (true);
                                 }
                             }
                         }
                     }
 
-                    // Not done on the first fill. The year and month of cen() are checked as well,
-                    // so adjacent-month cells whose day number matches the selected day are not
-                    // marked.
+                    // Not done on the first fill. The year and month of GetDate() are checked as
+                    // well, so adjacent-month cells whose day number matches the selected day are
+                    // not marked.
                     if (!inicio && vdAno.Equals(selectedDate.Year) && vdMes.Equals(selectedDate.Month))
                     {
-                        var ano = diaInfo.cen().Year;
+                        var ano = diaInfo.GetDate().Year;
 
                         if (ano.Equals (selectedDate.Year))
                         {
-                            var mes = diaInfo.cen().Month;
+                            var mes = diaInfo.GetDate().Month;
 
                             if (mes.Equals(selectedDate.Month))
                             {
-                                if (diaInfo.cen().Day.Equals(selectedDate.Day))
+                                if (diaInfo.GetDate().Day.Equals(selectedDate.Day))
                                 {
-                                    px.ln (true);
+                                    px.SetSelected (true);
                                 }
                             }
                         }
@@ -982,7 +983,7 @@ internal sealed class CalendarControl : UserControl
         }
     }
 
-    private DayCell2 FindCell(int dia)
+    private CalendarDay FindCell(int dia)
     {
 
         int vdMenor;
@@ -1002,11 +1003,11 @@ internal sealed class CalendarControl : UserControl
         {
             for (int j = 0; j <= 6; j++)
             {
-                DayCell2 limiteInferior = dayCells[i, j];
+                CalendarDay limiteInferior = dayCells[i, j];
 
-                if (limiteInferior.dgd() != CellState.OtherMonth)
+                if (limiteInferior.GetState() != CellState.OtherMonth)
                 {
-                    if (limiteInferior.dgj().Equals(dia))
+                    if (limiteInferior.GetDay().Equals(dia))
                     {
                         return limiteInferior;
                     }

@@ -339,8 +339,8 @@ internal sealed class CalendarMonth {
             Weekday DayOfWeek = this.ToWeekday(cday.DayOfWeek); // 本日の曜日
             // The row and the WeekColumnOf value are stored on the day. The grid slot below,
             // however, takes its column from the weekday, so the two column notions differ.
-            int row = this.WeekRowOf(this.firstWeekday, calinf.dzu()); // 本日の行
-            int col = this.WeekColumnOf(this.firstWeekday, calinf.dzu()); // 本日の列
+            int row = this.WeekRowOf(this.firstWeekday, calinf.GetDayNumber()); // 本日の行
+            int col = this.WeekColumnOf(this.firstWeekday, calinf.GetDayNumber()); // 本日の列
 
             // カレンダー情報のインスタンスにセット
             calinf.cej = DayOfWeek;
@@ -631,7 +631,7 @@ internal sealed class CalendarMonth {
         if ((0 < day && day < 32)) {
             for (int helpy = 0; helpy < 6; helpy++) {
                 for (int x = 0; x < 7; x++) {
-                    if (this.cells[helpy, x].dzu().Equals(day)) { return true; }
+                    if (this.cells[helpy, x].GetDayNumber().Equals(day)) { return true; }
                 }
             }
         }

@@ -17,7 +17,7 @@ internal sealed class CalendarView : UserControl {
 	private Label thursdayLabel;
 	private Label fridayLabel;
 	private Label saturdayLabel;
-	private DayCell[,] cells;
+	private CalendarDay[,] cells;
 	private bool isLayingOut;
 	private bool showHeader;
 	private CalendarLanguage language;
@@ -46,13 +46,13 @@ internal sealed class CalendarView : UserControl {
 		hoverOutsideMonth = true;
 		selectable = false;
 		selectedDate = DateTime.Today;
-		language = CalendarLanguage.Medium;
+		language = CalendarLanguage.Portuguese;
 		borderColor = Color.FromArgb(127, 157, 185);
 		headerColor = Color.Silver;
-		// The default day colours are read from a fresh DayCell so they match the cell's own
+		// The default day colours are read from a fresh CalendarDay so they match the cell's own
 		// defaults. They must be set before InitializeCalendar, because CreateControls copies them
 		// into every cell.
-		var defaultCell = new DayCell();
+		var defaultCell = new CalendarDay();
 		dayForeColor = defaultCell.ForeColor;
 		dayBackColor = defaultCell.BackColor;
 		InitializeCalendar();
@@ -81,34 +81,34 @@ internal sealed class CalendarView : UserControl {
 	}
 
 	private void Cell_Click(object sender, EventArgs e) {
-		var cell = (DayCell)sender;
-		// Clicks on filler days from the neighbouring months are ignored, so cell.dnk() below is
+		var cell = (CalendarDay)sender;
+		// Clicks on filler days from the neighbouring months are ignored, so cell.GetDay() below is
 		// always a day of the displayed month.
-		if (cell.dne() == CellState.OutOfRange) {
+		if (cell.GetState() == CellState.OtherMonth) {
 			return;
 		}
 		// A second click on the already chosen cell returns before the event is raised again.
-		if (selectedRow == cell.dnb() && selectedColumn == cell.ajt()) {
+		if (selectedRow == cell.GetRow() && selectedColumn == cell.GetColumn()) {
 			return;
 		}
-		// All 42 cells get ajt(false) before the clicked cell gets ajt(true), so only the clicked
-		// cell keeps it. The date below is still recorded and reported even when selectable is
-		// false.
+		// All 42 cells get SetSelected(false) before the clicked cell gets SetSelected(true), so
+		// only the clicked cell keeps it. The date below is still recorded and reported even when
+		// selectable is false.
 		for (int i = 0; i < 6; i++) {
 			for (int j = 0; j < 7; j++) {
-				cells[i, j].ajt(false);
+				cells[i, j].SetSelected(false);
 			}
 		}
 		if (selectable) {
-			cell.ajt(true);
+			cell.SetSelected(true);
 		}
-		selectedRow = cell.dnb();
-		selectedColumn = cell.ajt();
+		selectedRow = cell.GetRow();
+		selectedColumn = cell.GetColumn();
 		var args = new DateChangedEventArgs();
-		var date = new DateTime(displayYear, displayMonth, cell.dnk());
-		args.dfm = cell.dnk();
-		args.dfn = date;
-		selectedDay = cell.dnk();
+		var date = new DateTime(displayYear, displayMonth, cell.GetDay());
+		args.Day = cell.GetDay();
+		args.Date = date;
+		selectedDay = cell.GetDay();
 		selectedDate = date;
 		RaiseDaySelected(args);
 	}
@@ -134,8 +134,8 @@ internal sealed class CalendarView : UserControl {
 	/// GetHoverOutsideMonth.
 	/// </summary>
 	private void Cell_MouseEnter(object sender, EventArgs e) {
-		var cell = (DayCell)sender;
-		if (cell.dne() == CellState.OutOfRange) {
+		var cell = (CalendarDay)sender;
+		if (cell.GetState() == CellState.OtherMonth) {
 			hoverOutsideMonth = true;
 		} else {
 			hoverOutsideMonth = false;
@@ -270,17 +270,18 @@ internal sealed class CalendarView : UserControl {
 		var year = selectedDate.Year;
 		var month = selectedDate.Month;
 		var day = selectedDate.Day;
+		var previousYear = displayYear;
 		var previousMonth = displayMonth;
 		var previousDay = selectedDay;
 		displayYear = year;
 		displayMonth = month;
 		ResetMonth(year, month);
 		FillCells(false, year, month);
-		if (year != previousDay || month != previousMonth || day != previousDay) {
+		if (year != previousYear || month != previousMonth || day != previousDay) {
 			var args = new DateChangedEventArgs();
 			var date = new DateTime(year, month, day);
-			args.dfm = day;
-			args.dfn = date;
+			args.Day = day;
+			args.Date = date;
 			selectedDay = day;
 			RaiseDaySelected(args);
 		}
@@ -334,7 +335,7 @@ internal sealed class CalendarView : UserControl {
 	}
 
 	protected override void OnResize(EventArgs e) {
-		if (isLayingOut) {
+		if (isLayingOut || cells == null) {
 			return;
 		}
 		base.OnResize(e);
@@ -389,38 +390,38 @@ internal sealed class CalendarView : UserControl {
 		sundayLabel.TextAlign = ContentAlignment.MiddleCenter;
 		// Sunday and Saturday headings get their own palette colours; the five weekdays share one
 		// pair.
-		sundayLabel.BackColor = CalendarPalette.vb;
-		sundayLabel.ForeColor = CalendarPalette.vc;
+		sundayLabel.BackColor = CalendarPalette.SundayBackColor;
+		sundayLabel.ForeColor = CalendarPalette.SundayForeColor;
 		sundayLabel.Height = headerPanel.Height;
 		mondayLabel.Font = new Font(StringTable.cdr(-1902561214), 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(128)));
 		mondayLabel.TextAlign = ContentAlignment.MiddleCenter;
-		mondayLabel.BackColor = CalendarPalette.vd;
-		mondayLabel.ForeColor = CalendarPalette.ve;
+		mondayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+		mondayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
 		mondayLabel.Height = headerPanel.Height;
 		tuesdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(128)));
 		tuesdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-		tuesdayLabel.BackColor = CalendarPalette.vd;
-		tuesdayLabel.ForeColor = CalendarPalette.ve;
+		tuesdayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+		tuesdayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
 		tuesdayLabel.Height = headerPanel.Height;
 		wednesdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(128)));
 		wednesdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-		wednesdayLabel.BackColor = CalendarPalette.vd;
-		wednesdayLabel.ForeColor = CalendarPalette.ve;
+		wednesdayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+		wednesdayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
 		wednesdayLabel.Height = headerPanel.Height;
 		thursdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(128)));
 		thursdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-		thursdayLabel.BackColor = CalendarPalette.vd;
-		thursdayLabel.ForeColor = CalendarPalette.ve;
+		thursdayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+		thursdayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
 		thursdayLabel.Height = headerPanel.Height;
 		fridayLabel.Font = new Font(StringTable.cdr(-1902561214), 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(128)));
 		fridayLabel.TextAlign = ContentAlignment.MiddleCenter;
-		fridayLabel.BackColor = CalendarPalette.vd;
-		fridayLabel.ForeColor = CalendarPalette.ve;
+		fridayLabel.BackColor = CalendarPalette.WeekdayBackColor;
+		fridayLabel.ForeColor = CalendarPalette.WeekdayForeColor;
 		fridayLabel.Height = headerPanel.Height;
 		saturdayLabel.Font = new Font(StringTable.cdr(-1902561214), 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(128)));
 		saturdayLabel.TextAlign = ContentAlignment.MiddleCenter;
-		saturdayLabel.BackColor = CalendarPalette.uz;
-		saturdayLabel.ForeColor = CalendarPalette.va;
+		saturdayLabel.BackColor = CalendarPalette.SaturdayBackColor;
+		saturdayLabel.ForeColor = CalendarPalette.SaturdayForeColor;
 		saturdayLabel.Height = headerPanel.Height;
 		weekdayLabels = new Label[]{sundayLabel , mondayLabel , tuesdayLabel , wednesdayLabel , thursdayLabel , fridayLabel , saturdayLabel};
 		headerPanel.Controls.AddRange(weekdayLabels);
@@ -428,10 +429,10 @@ internal sealed class CalendarView : UserControl {
 		// the heading text unchanged.
 		ApplyWeekdayNames();
 		daysPanel.Controls.Clear();
-		cells = new DayCell[6, 7];
+		cells = new CalendarDay[6, 7];
 		for (int i = 0; i < 6; i++) {
 			for (int j = 0; j < 7; j++) {
-				cells[i, j] = new DayCell();
+				cells[i, j] = new CalendarDay();
 				daysPanel.Controls.Add(cells[i, j]);
 				cells[i, j].Click += Cell_Click;
 				cells[i, j].DoubleClick += Cell_DoubleClick;
@@ -510,7 +511,7 @@ internal sealed class CalendarView : UserControl {
 			// ResetMonth leaves selectedDay at -1, so after a month change nothing is re-marked
 			// until a day is chosen.
 			if (0 < selectedDay && selectable) {
-				FindCell(selectedDay).ajt(true);
+				FindCell(selectedDay).SetSelected(true);
 			}
 		} finally {
 			isLayingOut = false;
@@ -545,17 +546,17 @@ internal sealed class CalendarView : UserControl {
 			for (int row = 0; row < 6; row++) {
 				int rowNumber = row + 1;
 				for (int column = 0; column < 7; column++) {
-					DayCell cell = cells[row, column];
-					cell.ajs(row);
-					cell.ajt(column);
-					cell.ajt(false);
+					CalendarDay cell = cells[row, column];
+					cell.SetRow(row);
+					cell.SetColumn(column);
+					cell.SetSelected(false);
 					int weekdayNumber = column + 1;
-					DayInfo dayInfo = monthInfo.FindCellInColumnOnWeekdayNumber(rowNumber, weekdayNumber);
+					DayInfo dayInfo = monthInfo.FindCellInRowOnWeekdayNumber(rowNumber, weekdayNumber);
 					if (dayInfo == null) {
-						// OutOfRange cells are ignored by Cell_Click, FindCell and ApplyNotes, so
+						// OtherMonth cells are ignored by Cell_Click, FindCell and ApplyNotes, so
 						// filler days from the neighbouring months can never be selected or carry
 						// notes.
-						cell.ajs(CellState.OutOfRange);
+						cell.SetState(CellState.OtherMonth);
 						// The first empty slot seen after a day of this month means the month has
 						// ended. Empty slots before that belong to the previous month, whose last
 						// row supplies their numbers.
@@ -563,30 +564,30 @@ internal sealed class CalendarView : UserControl {
 							monthEnded = true;
 						}
 						if (monthEnded) {
-							dayInfo = nextMonth.FindCellInColumnOnWeekdayNumber(nextMonthRow, weekdayNumber);
-							cell.aju(dayInfo.dzu());
+							dayInfo = nextMonth.FindCellInRowOnWeekdayNumber(nextMonthRow, weekdayNumber);
+							cell.SetDay(dayInfo.GetDayNumber());
 						} else {
-							dayInfo = previousMonth.FindCellInColumnOnWeekdayNumber(previousMonth.LastRow(), weekdayNumber);
-							cell.aju(dayInfo.dzu());
+							dayInfo = previousMonth.FindCellInRowOnWeekdayNumber(previousMonth.LastRow(), weekdayNumber);
+							cell.SetDay(dayInfo.GetDayNumber());
 						}
 					} else {
 						monthStarted = true;
 						// Weekday number 1 is column 0 (the Sunday label) and 7 is column 6 (the
 						// Saturday label).
 						if (weekdayNumber.Equals(1)) {
-							cell.ajs(CellState.Weekend);
+							cell.SetState(CellState.Sunday);
 						} else if (weekdayNumber.Equals(7)) {
-							cell.ajs(CellState.Saturday);
+							cell.SetState(CellState.Saturday);
 						} else {
-							cell.ajs(CellState.Weekday);
+							cell.SetState(CellState.Weekday);
 						}
-						cell.aju(dayInfo.dzu());
+						cell.SetDay(dayInfo.GetDayNumber());
 						if (year.Equals(today.Year) && month.Equals(today.Month)) {
-							int dayNumber = dayInfo.dzu();
+							int dayNumber = dayInfo.GetDayNumber();
 							if (dayNumber.Equals(today.Day)) {
-								cell.ajs(CellState.Today);
+								cell.SetState(CellState.Today);
 								if (markToday && selectable) {
-									cell.ajt(true);
+									cell.SetSelected(true);
 								}
 							}
 						}
@@ -595,14 +596,14 @@ internal sealed class CalendarView : UserControl {
 					// fills mark the cell matching selectedDate instead, and only when selectable
 					// is set.
 					if (!markToday && year.Equals(selectedDate.Year) && month.Equals(selectedDate.Month)) {
-						var cellDate = dayInfo.cen();
+						var cellDate = dayInfo.GetDate();
 						int cellYear = cellDate.Year;
 						if (cellYear.Equals(selectedDate.Year)) {
-							var cellMonthDate = dayInfo.cen();
+							var cellMonthDate = dayInfo.GetDate();
 							int cellMonth = cellMonthDate.Month;
 							if (cellMonth.Equals(selectedDate.Month)) {
-								if (dayInfo.cen().Day.Equals(selectedDate.Day) && selectable) {
-									cell.ajt(true);
+								if (dayInfo.GetDate().Day.Equals(selectedDate.Day) && selectable) {
+									cell.SetSelected(true);
 								}
 							}
 						}
@@ -619,7 +620,7 @@ internal sealed class CalendarView : UserControl {
 
 	private void ApplyWeekdayNames() {
 		switch (language) {
-			case CalendarLanguage.Small: {
+			case CalendarLanguage.English: {
 				sundayLabel.Text = StringTable.cdr(-1902560121);
 				mondayLabel.Text = StringTable.cdr(-1902560014);
 				tuesdayLabel.Text = StringTable.cdr(-1902560019);
@@ -630,7 +631,7 @@ internal sealed class CalendarView : UserControl {
 				break;
 			}
 
-			case CalendarLanguage.Medium: {
+			case CalendarLanguage.Portuguese: {
 				sundayLabel.Text = StringTable.cdr(-1902559444);
 				mondayLabel.Text = StringTable.cdr(-1902559461);
 				tuesdayLabel.Text = StringTable.cdr(-1902559470);
@@ -641,7 +642,7 @@ internal sealed class CalendarView : UserControl {
 				break;
 			}
 
-			case CalendarLanguage.Large: {
+			case CalendarLanguage.Spanish: {
 				sundayLabel.Text = StringTable.cdr(-1902559379);
 				mondayLabel.Text = StringTable.cdr(-1902559400);
 				tuesdayLabel.Text = StringTable.cdr(-1902559413);
@@ -652,7 +653,7 @@ internal sealed class CalendarView : UserControl {
 				break;
 			}
 
-			case CalendarLanguage.ExtraLarge: {
+			case CalendarLanguage.French: {
 				sundayLabel.Text = StringTable.cdr(-1902559358);
 				mondayLabel.Text = StringTable.cdr(-1902559240);
 				tuesdayLabel.Text = StringTable.cdr(-1902559242);
@@ -669,7 +670,7 @@ internal sealed class CalendarView : UserControl {
 	/// Returns null for a day outside FirstDay..LastDay, or when no in-range cell holds that
 	/// number.
 	/// </summary>
-	private DayCell FindCell(int day) {
+	private CalendarDay FindCell(int day) {
 		int minDay = monthInfo.FirstDay();
 		int maxDay = monthInfo.LastDay();
 		if (day < minDay || maxDay < day) {
@@ -677,9 +678,9 @@ internal sealed class CalendarView : UserControl {
 		}
 		for (int row = 0; row < 6; row++) {
 			for (int column = 0; column < 7; column++) {
-				DayCell cell = cells[row, column];
-				if (cell.dne() != CellState.OutOfRange) {
-					if (cell.dnk().Equals(day)) {
+				CalendarDay cell = cells[row, column];
+				if (cell.GetState() != CellState.OtherMonth) {
+					if (cell.GetDay().Equals(day)) {
 						return cell;
 					}
 				}
@@ -736,7 +737,7 @@ internal sealed class CalendarView : UserControl {
 		for (int i = 0; i < 6; i++) {
 			for (int j = 0; j < 7; j++) {
 				if (cells[i, j] != null) {
-					cells[i, j].ajs(string.Empty);
+					cells[i, j].SetNote(string.Empty);
 				}
 			}
 		}
@@ -748,10 +749,10 @@ internal sealed class CalendarView : UserControl {
 			for (int row = 0; row < 6; row++) {
 				for (int column = 0; column < 7; column++) {
 					if (cells[row, column] != null) {
-						if (cells[row, column].dne() != CellState.OutOfRange) {
-							var cellDay = cells[row, column].dnk();
+						if (cells[row, column].GetState() != CellState.OtherMonth) {
+							var cellDay = cells[row, column].GetDay();
 							if (noteDay == cellDay) {
-								cells[row, column].ajs(noteText);
+								cells[row, column].SetNote(noteText);
 							}
 						}
 					}

@@ -135,7 +135,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
     }
 
@@ -150,7 +150,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -167,7 +167,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -184,7 +184,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -201,7 +201,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -218,7 +218,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -235,7 +235,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -252,7 +252,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -269,7 +269,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -286,7 +286,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -303,7 +303,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -320,7 +320,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -337,7 +337,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch (Exception ex)
         {
-            AppHelper.showException(this, ex);
+            AppHelper.Show_ExceptionMessageBox(this, ex);
         }
         finally
         {
@@ -387,8 +387,8 @@ public sealed class ListExportForm : HideOnCloseForm
                 }
             }
             string r6c00 = ColumnNames.Machine + " = '" + ColumnNames.cMachine + "'";
-            string r6c01 = ColumnNames.Lights;
-            // Only rows for the current machine are listed, sorted by the Lights column.
+            string r6c01 = ColumnNames.display_index;
+            // Only rows for the current machine are listed, sorted by display order.
             DataRow[] rows = dt.Select(r6c00, r6c01);
             GetProgressBar().Maximum = rows.Length;
             GetProgressBar().Value = 0;
@@ -400,10 +400,10 @@ public sealed class ListExportForm : HideOnCloseForm
                 if (GetProgressBar().Value < GetProgressBar().Maximum)
                     GetProgressBar().Value += 1;
                 DataRow row = rows[r];
-                string vPlcLightArg = Convert.ToString(row[ColumnNames.PlcLight]);
+                string vPlcLightArg = Convert.ToString(row[ColumnNames.dataset_name]);
                 decimal vNum1Arg = 0m, vNum2Arg = 0m;
-                string m = Convert.ToString(row[ColumnNames.PieceLight]);
-                string t = Convert.ToString(row[ColumnNames.Total]);
+                string m = Convert.ToString(row[ColumnNames.expected_average_temperature]);
+                string t = Convert.ToString(row[ColumnNames.expected_temperature_standard_deviation]);
                 // A value that fails to parse leaves 0 and is still listed.
                 decimal.TryParse(m, out vNum1Arg);
                 decimal.TryParse(t, out vNum2Arg);
@@ -425,7 +425,7 @@ public sealed class ListExportForm : HideOnCloseForm
                     subitems.Add(txt);
                 }
                 string[] subitems1 = (string[])subitems.ToArray(typeof(string));
-                ListViewItem item = listView.AddItemStr(false, subitems1);
+                ListViewItem item = listView.ListViewItem_Add(false, subitems1);
                 // checkColorItems and the colour capture read the source DataRow back from Tag.
                 item.Tag = row;
             }
@@ -443,7 +443,7 @@ public sealed class ListExportForm : HideOnCloseForm
 
     /// <summary>
     /// From the first lane column whose step number exceeds the row total, that column and every
-    /// later one are coloured. Red means the Error column parses as true, and blue means otherwise.
+    /// later one are coloured. Red means the highlight flag parses as true, and blue means otherwise.
     /// For example, total 25 with steps 10, 20, 30, 40 colours 30 and 40.
     /// </summary>
     private void checkColorItems()
@@ -458,12 +458,12 @@ public sealed class ListExportForm : HideOnCloseForm
             lvi.UseItemStyleForSubItems = false;
             DataRow row = (DataRow)lvi.Tag;
             int vNum1Arg = 0;
-            string vNum1Arg1 = row[ColumnNames.Total].ToString();
+            string vNum1Arg1 = row[ColumnNames.expected_temperature_standard_deviation].ToString();
             // A total that is not a whole-number string leaves 0, so every lane column is
             // coloured.
             int.TryParse(vNum1Arg1, out vNum1Arg);
             bool col = false;
-            string vBoolArg = Convert.ToString(row[ColumnNames.Error]);
+            string vBoolArg = Convert.ToString(row[ColumnNames.culc_humidity_flag]);
             bool.TryParse(vBoolArg, out col);
             bool missing = false;
             int c;
@@ -496,10 +496,10 @@ public sealed class ListExportForm : HideOnCloseForm
 
     private void setMaxHeight()
     {
-        // The blank column exists only while fitToSubItems runs. Removing it keeps the column
+        // The blank column exists only while Set_AutoColumnWidth runs. Removing it keeps the column
         // count used for export and preview to the real columns.
         var column = listView.Columns.Add(string.Empty);
-        listView.fitToSubItems();
+        listView.Set_AutoColumnWidth();
         listView.Columns.Remove(column);
     }
 
@@ -536,7 +536,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         string s = AppHelper.listViewToString(listView, true, all);
         Clipboard.SetText(s);
-        AppHelper.inform(this, "Copied to clipboard");
+        AppHelper.Show_InformationMessageBox(this, "Copied to clipboard");
     }
 
     private void savefile()
@@ -547,8 +547,8 @@ public sealed class ListExportForm : HideOnCloseForm
             return;
         }
         var dialog = new SaveFileDialog();
-        dialog.Title = AppResources.SaveDialogTitle;
-        dialog.Filter = AppResources.SaveDialogFilter;
+        dialog.Title = AppResources.save_as_title;
+        dialog.Filter = AppResources.save_as_text_file_filter;
         if (DialogResult.Cancel == dialog.ShowDialog(this))
         {
             return;
@@ -563,7 +563,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
         catch
         {
-            AppHelper.failure(this, "An error has occurred.");
+            AppHelper.Show_ErrorMessageBox(this, "An error has occurred.");
         }
     }
 
@@ -642,7 +642,7 @@ public sealed class ListExportForm : HideOnCloseForm
 
                 case var case2 when case2 == HorizontalAlignment.Right:
                     {
-                        x = ColumnAlignment.Center;
+                        x = ColumnAlignment.Right;
                         break;
                     }
             }
@@ -672,24 +672,24 @@ public sealed class ListExportForm : HideOnCloseForm
 
     private void preview(DataTable dt, ColumnAlignment[] aligns, Color[,] colors, Font font, Color foreHeader)
     {
-        // Printed on landscape A4 with alternating row shading. foreHeader is used as the header
-        // back colour.
+        // Printed on landscape A4 with grid lines in dim grey and the window title as heading.
+        // foreHeader is the text colour of cells that have no colour of their own.
         using (var dialog = new PrintPreviewForm())
         {
-            dialog.SetDGV(true);
-            dialog.SetDataSource(dt);
-            dialog.SetAlign(aligns);
-            dialog.SetForeColorDGV(colors);
-            dialog.SetPaperKind(PaperKind.A4);
+            dialog.Set_PrintHeader(true);
+            dialog.Set_DataSource(dt);
+            dialog.Set_ColumnAlignments(aligns);
+            dialog.Set_CellColors(colors);
+            dialog.Set_PaperKind(PaperKind.A4);
             dialog.SetLandscape(true);
-            dialog.SetBackColorHeader(foreHeader);
-            dialog.SetAlternateBackColor(Color.DimGray);
-            dialog.SetAlternateBackColorEnabled(true);
-            dialog.SetTitleDGV(this.Text);
-            dialog.SetFont(font);
-            dialog.SetMargin(new Margins(AppResources.MARGIN, AppResources.MARGIN, AppResources.MARGIN, AppResources.MARGIN));
-            dialog.SetFontDGV(font);
-            dialog.SetPercentSetXDGV(2f);
+            dialog.Set_ForeColor(foreHeader);
+            dialog.Set_LineColor(Color.DimGray);
+            dialog.Set_ShowSummary(true);
+            dialog.Set_Summary(this.Text);
+            dialog.Set_HeaderFont(font);
+            dialog.Set_Margins(new Margins(AppResources.margin_of_printing, AppResources.margin_of_printing, AppResources.margin_of_printing, AppResources.margin_of_printing));
+            dialog.Set_Font(font);
+            dialog.Set_LineSpacing(2f);
             dialog.StartPosition = FormStartPosition.CenterScreen;
             dialog.ShowDialog(this);
         }
@@ -749,7 +749,7 @@ public sealed class ListExportForm : HideOnCloseForm
         this.listView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
         this.listView.HideSelection = false;
         this.listView.Location = new System.Drawing.Point(4, 32);
-        this.listView.setColumns(70);
+        this.listView.Set_CheckColumnWidth(70);
         this.listView.MultiSelect = false;
         this.listView.Name = "listView";
         this.listView.Size = new System.Drawing.Size(280, 204);

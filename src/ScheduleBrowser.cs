@@ -1603,6 +1603,22 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   // ----------------------------------------------------------------------------------
 
   /// <summary>
+  /// 確率表から抽出する時の条件と並び順
+  /// </summary>
+  /// <param name="kind">1:抽出対象の行の条件、0:回数の並び順</param>
+  /// <returns>Select に渡す文字列</returns>
+  internal static string concatenateLaneLights( int kind )
+  {
+    if ( kind == 1 )
+    {
+      return "temperature_difference = 1";
+    }
+    return "number_of_repetitions";
+  }
+
+  // ----------------------------------------------------------------------------------
+
+  /// <summary>
   /// 確率表を作成して一覧に表示
   /// </summary>
   /// <param name="key">処理対象のキー</param>
@@ -2026,21 +2042,21 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     try
     {
       // 表示する項目を編集フォームに設定する
-      dsm.Name = dataset_name;
-      dsm.FirstValue = rate;
-      dsm.SecondValue = target;
-      dsm.SecondChecked = highlight_flag;
-      dsm.FirstChecked = pin_flag;
+      dsm.Name( dataset_name );
+      dsm.FirstValue( rate );
+      dsm.SecondValue( target );
+      dsm.SecondChecked( highlight_flag );
+      dsm.FirstChecked( pin_flag );
 
       // ダイアログを開始
       if ( System.Windows.Forms.DialogResult.Cancel == dsm.ShowDialog( this ) ) return;
 
       // 入力値を取得
-      dataset_name = dsm.Name;
-      rate = dsm.FirstValue;
-      target = dsm.SecondValue;
-      highlight_flag = dsm.SecondChecked;
-      pin_flag = dsm.FirstChecked;
+      dataset_name = dsm.Name();
+      rate = dsm.FirstValue();
+      target = dsm.SecondValue();
+      highlight_flag = dsm.SecondChecked();
+      pin_flag = dsm.FirstChecked();
     }
     finally
     {
@@ -2123,21 +2139,21 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     NumericInputForm dsm = new NumericInputForm();
     try
     {
-      dsm.Name = dataset_name;
-      dsm.FirstValue = rate;
-      dsm.SecondValue = target;
-      dsm.SecondChecked = highlight_flag;
-      dsm.FirstChecked = pin_flag;
+      dsm.Name( dataset_name );
+      dsm.FirstValue( rate );
+      dsm.SecondValue( target );
+      dsm.SecondChecked( highlight_flag );
+      dsm.FirstChecked( pin_flag );
 
       // ダイアログ開始
       if ( DialogResult.Cancel == dsm.ShowDialog( this ) ) return;
 
       // 結果を取得
-      dataset_name = dsm.Name;
-      rate = dsm.FirstValue;
-      target = dsm.SecondValue;
-      highlight_flag = dsm.SecondChecked;
-      pin_flag = dsm.FirstChecked;
+      dataset_name = dsm.Name();
+      rate = dsm.FirstValue();
+      target = dsm.SecondValue();
+      highlight_flag = dsm.SecondChecked();
+      pin_flag = dsm.FirstChecked();
     }
     finally
     {
@@ -2276,7 +2292,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// </summary>
   private void _list_view_copy()
   {
-    string data = AppHelper.Get_DataForExcelCopy( this._DataListView );
+    string data = AppHelper.listViewToString( this._DataListView, true, false );
     Clipboard.SetText( data );
 
     // データコピー完了メッセージボックスを表示
@@ -2297,7 +2313,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     if ( System.Windows.Forms.DialogResult.Cancel == dialog.ShowDialog( this ) ) return;
 
     string path = dialog.FileName;
-    string data = AppHelper.Get_DataForExcelCopy( this._DataListView );
+    string data = AppHelper.listViewToString( this._DataListView, true, false );
 
     // テキストを指定したファイル名で保存
     try
@@ -2335,15 +2351,15 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     FontColorDialog skff = new FontColorDialog();
     try
     {
-      skff.Set( font );
-      skff.Set( forecolor );
+      skff.SetFont( font );
+      skff.SetColor( forecolor );
 
       // ダイアログ開始
       if ( DialogResult.Cancel == skff.ShowDialog( this ) ) return;
 
       // 結果を取得
-      font = skff.getFont();
-      forecolor = skff.getColor();
+      font = skff.GetFont();
+      forecolor = skff.GetColor();
     }
     finally
     {
@@ -2363,7 +2379,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <param name="forecolor">リストの文字色</param>
   private void _list_view_print( Font font, Color forecolor )
   {
-    DataTable dt = AppHelper.To_DataTable( this._DataListView );
+    DataTable dt = AppHelper.listViewToDataTable( this._DataListView );
 
     // 列の配置
     ColumnAlignment[] columns_style = new ColumnAlignment[4];

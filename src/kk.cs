@@ -399,19 +399,22 @@ internal sealed class CalendarView2 : UserControl {
         int year = selectedDate.Year;
         int month = selectedDate.Month;
         int day = selectedDate.Day;
+        int oldYear = displayYear;
         int oldMonth = displayMonth;
         int oldDay = selectedDay;
 
         LoadMonth(year, month);
         FillDays(false, year, month);
 
-        if (year != oldDay || month != oldMonth || day != oldDay) {
+        if (year != oldYear || month != oldMonth || day != oldDay) {
             DateChangedEventArgs args = new DateChangedEventArgs();
             DateTime date = new DateTime(year, month, day);
             args.Day = day;
             args.Date = date;
             selectedDay = day;
             RaiseDateSelected(args);
+            displayYear = year;
+            displayMonth = month;
         }
     }
 
@@ -455,10 +458,11 @@ internal sealed class CalendarView2 : UserControl {
 
     /// <summary>
     /// LayoutCells sets resizing while it moves and hides child controls. A resize raised during
-    /// that is dropped, so the layout does not run inside itself.
+    /// that is dropped, so the layout does not run inside itself. So is one raised before the cells
+    /// exist, as Mono's auto-scaling does inside InitializeComponent.
     /// </summary>
     protected override void OnResize(System.EventArgs e) {
-        if (resizing) {
+        if (resizing || dayCells == null) {
             return;
         }
         
@@ -721,7 +725,7 @@ internal sealed class CalendarView2 : UserControl {
 
                     int weekdayNumber = column + 1;
 
-                    DayInfo info = calendarMonth.FindCellInColumnOnWeekdayNumber(rowNumber, weekdayNumber);
+                    DayInfo info = calendarMonth.FindCellInRowOnWeekdayNumber(rowNumber, weekdayNumber);
                     if (info == null) {
                         cell.SetState(CellState.OtherMonth);
                         // pastMonth turns true at the first empty cell after any in-month cell, so
@@ -730,11 +734,11 @@ internal sealed class CalendarView2 : UserControl {
                             pastMonth = true;
                         }
                         if (pastMonth) {
-                            info = nextMonth.FindCellInColumnOnWeekdayNumber(nextMonthRow, weekdayNumber);
+                            info = nextMonth.FindCellInRowOnWeekdayNumber(nextMonthRow, weekdayNumber);
                             cell.SetDay(info.GetDayNumber());
                         }
                         else {
-                            info = previousMonth.FindCellInColumnOnWeekdayNumber(previousMonth.LastRow(), weekdayNumber);
+                            info = previousMonth.FindCellInRowOnWeekdayNumber(previousMonth.LastRow(), weekdayNumber);
                             cell.SetDay(info.GetDayNumber());
                         }
                         continue;
