@@ -37,7 +37,7 @@ internal sealed class CalendarControl : UserControl
         frameColor = Color.FromArgb(127, 157, 185);
         headerColor = System.Drawing.Color.Silver;
         InitializeCalendar();
-        ContextMenuChanged += new EventHandler(CalendarControl_ContextMenuChanged);
+        ContextMenuStripChanged += new EventHandler(CalendarControl_ContextMenuChanged);
     }
 
     // O designer do Windows Forms requer esta chamada.

@@ -58,7 +58,7 @@ internal sealed class CalendarView : UserControl {
 		InitializeCalendar();
 		// Each change of the control's menu is copied to all 42 cells, because the cells cover the
 		// control and receive the right clicks.
-		ContextMenuChanged += ContextMenuChanging;
+		ContextMenuStripChanged += ContextMenuChanging;
 	}
 
 	private void ContextMenuChanging(object sender, EventArgs e) {

@@ -58,7 +58,7 @@ internal sealed class CalendarView2 : UserControl {
         gridBackColor = Color.FromArgb(127, 157, 185);
         headerBackColor = Color.Silver;
         InitializeCalendar();
-        this.ContextMenuChanged += new System.EventHandler(this.CalendarView2_ContextMenuChanged);
+        this.ContextMenuStripChanged += new System.EventHandler(this.CalendarView2_ContextMenuChanged);
     }
 
     protected override void Dispose(bool disposing) {

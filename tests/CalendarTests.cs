@@ -200,4 +200,19 @@ public class CalendarTests {
         Assert.Throws<ApplicationException>(() => new CalendarControl());
         Assert.Throws<ApplicationException>(() => new CalendarView());
     }
+
+    [Fact]
+    public void DayNameStyleAndContextMenuReachTheGrid() {
+        CalendarView2 view = new CalendarView2();
+        view.SetDayNameStyle(CalendarLanguage.Portuguese);
+        Label sunday = (Label)typeof(CalendarView2).GetField("lblSunday", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+        Assert.Equal("Dom", sunday.Text);
+
+        // A right-click lands on a day cell, so each cell carries the control's menu.
+        ContextMenuStrip menu = new ContextMenuStrip();
+        view.ContextMenuStrip = menu;
+        foreach (CalendarDay cell in Cells(view)) {
+            Assert.Same(menu, cell.ContextMenuStrip);
+        }
+    }
 }
