@@ -66,6 +66,7 @@ public class frmSales : StatusBarForm
             if (listForm == null)
             {
                 listForm = new ListExportForm();
+                listForm.ClientSize = new System.Drawing.Size(720, 300);
             }
             listForm.SetDataTable(dt);
             listForm.SetInterval(Period);
