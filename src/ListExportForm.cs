@@ -615,7 +615,8 @@ public sealed class ListExportForm : HideOnCloseForm
             dt = AppHelper.listViewToDataTable(listView);
         }
         int cols = listView.Columns.Count;
-        int rows = listView.Items.Count;
+        // The colours follow the rows that are printed: the checked ones when any are checked.
+        int rows = all ? listView.CheckedItems.Count : listView.Items.Count;
         var aligns = new ArrayList();
         int c;
         ColumnAlignment x;
@@ -659,7 +660,7 @@ public sealed class ListExportForm : HideOnCloseForm
         Color col;
         for (r = 1; r <= rows - 1; r++)
         {
-            itemlist = listView.Items[r - 1];
+            itemlist = all ? listView.CheckedItems[r - 1] : listView.Items[r - 1];
             // Every item needs a sub-item for every column, or SubItems[e] throws.
             for (e = 0; e <= cols - 1; e++)
             {

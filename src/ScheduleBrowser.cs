@@ -1567,13 +1567,13 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
       string hit_text = hit_rate.ToString( RateFormat );
       // A hit chance just below 100 rounds to "100" under RateFormat, so the text is pinned to
-      // 99.999999 and the list never shows certainty. Only the text changes; r_point keeps the
-      // exact value.
+      // 99.999999, and one just above 0 to 0.000001, and the list never shows certainty. Only the
+      // text changes; r_point keeps the exact value.
       if ( hit_text == "100" || hit_text == "100.000000" )
       {
         hit_text = "99.999999";
       }
-      if ( hit_text == RateFormat || hit_text == RateFormat )
+      if ( hit_text == "0" || hit_text == "0.000000" )
       {
         hit_text = "0.000001";
       }
@@ -1582,7 +1582,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
       {
         remain_text = "99.999999";
       }
-      if ( remain_text == RateFormat || remain_text == RateFormat )
+      if ( remain_text == "0" || remain_text == "0.000000" )
       {
         remain_text = "0.000001";
       }
