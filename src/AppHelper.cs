@@ -82,6 +82,9 @@ internal static class AppHelper
         return text.ToString();
     }
 
+    /// <summary>
+    /// 一覧の全項目を、見出しを列名にした文字列の表にする
+    /// </summary>
     internal static DataTable listViewToDataTable(ListView lv)
     {
         return listViewToDataTable(lv, true, false);

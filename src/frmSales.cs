@@ -71,8 +71,8 @@ public class frmSales : StatusBarForm
             listForm.SetDataTable(dt);
             listForm.SetInterval(Period);
             listForm.SetTotalSteps(ScheduleBrowser.DefaultRowCount);
-            listForm.ReloadData();
             listForm.Show();
+            listForm.ReloadData();
             listForm.Activate();
         }
         catch (Exception ex)

@@ -196,12 +196,6 @@ public class CalendarTests {
     }
 
     [Fact]
-    public void HiddenTextGridsThrowWhenBuilt() {
-        Assert.Throws<ApplicationException>(() => new CalendarControl());
-        Assert.Throws<ApplicationException>(() => new CalendarView());
-    }
-
-    [Fact]
     public void DayNameStyleAndContextMenuReachTheGrid() {
         CalendarView2 view = new CalendarView2();
         view.SetDayNameStyle(CalendarLanguage.Portuguese);

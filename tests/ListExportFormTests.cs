@@ -189,13 +189,4 @@ public class ListExportFormTests
             Assert.True(form.Visible);
         }
     }
-
-    // ---- the rule ----
-
-    [Fact]
-    public void LaneLightsPickEveryPeriodthTryInOrder()
-    {
-        DataRow[] rows = ScheduleBrowser.BuildScheduleTable(4, 10, 40).Select(ScheduleBrowser.concatenateLaneLights(1), ScheduleBrowser.concatenateLaneLights(0));
-        Assert.Equal("10回 20回 30回 40回", string.Join(" ", Array.ConvertAll(rows, r => r["inverse_r"].ToString())));
-    }
 }

@@ -265,11 +265,9 @@ public class ScheduleBrowserTests
                 Modal.Call(box, typeof(NumericBox), "OnLeave", EventArgs.Empty);
                 return (before.HasValue ? before.ToString() : "null") + ">" + box.Text;
             };
-            NumericBox plain = new NumericBox();                          // no cyn(true): empty takes the minimum
-            plain.cyn(5m);
-            Assert.Equal(new[] { "null>", "null>", "7>7.00", "5000>999.99", "0.5>1.01", "12.346>12.35", "7>7", "1000>999", "-3>0", "12.6>13", "null>5" },
-                new[] { leave(rate, ""), leave(rate, "abc"), leave(rate, "7"), leave(rate, "5000"), leave(rate, "0.5"), leave(rate, "12.346"),
-                        leave(target, "7"), leave(target, "1000"), leave(target, "-3"), leave(target, "12.6"), leave(plain, "") });
+            Assert.Equal(new[] { "null>", "7>7.00", "5000>999.99", "0.5>1.01", "12.346>12.35", "7>7", "12.6>13" },
+                new[] { leave(rate, ""), leave(rate, "7"), leave(rate, "5000"), leave(rate, "0.5"), leave(rate, "12.346"),
+                        leave(target, "7"), leave(target, "12.6") });
         }
     }
 

@@ -55,7 +55,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
   public class Axis
   {
-    /// <summary>Step between grid lines (Y) or labels (X); 0 picks one.</summary>
+    /// <summary>Step between grid lines (Y) or labels (X).</summary>
     public double Interval { get; set; }
     public Grid MajorGrid { get; } = new Grid();
     /// <summary>Kept but not drawn (a minor grid is off unless enabled).</summary>
@@ -82,7 +82,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
   public class DataPointCustomProperties
   {
-    /// <summary>Colour of the line bridging a point whose Y value is missing.</summary>
+    /// <summary>Kept but not drawn: the program's Y values are never missing.</summary>
     public Color Color { get; set; } = Color.Silver;
   }
 
@@ -174,14 +174,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
       return points;
     }
 
-    private static double NiceStep( double range )
-    {
-      if ( range <= 0 ) return 1;
-      double raw = range / 5, mag = Math.Pow( 10, Math.Floor( Math.Log10( raw ) ) );
-      foreach ( double m in new[] { 1.0, 2.0, 5.0 } ) if ( m * mag >= raw ) return m * mag;
-      return 10 * mag;
-    }
-
     protected override void OnPaint( PaintEventArgs e )
     {
       Graphics g = e.Graphics;
@@ -191,13 +183,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
       ChartArea area = ChartAreas[0];
 
       int top = 6;
-      if ( Titles.Count > 0 && Titles[0].Visible && Titles[0].Text.Length > 0 )
-      {
-        Size ts = TextRenderer.MeasureText( g, Titles[0].Text, Font );
-        TextRenderer.DrawText( g, Titles[0].Text, Font, new Rectangle( 0, top, client.Width, ts.Height ), ForeColor,
-                               TextFormatFlags.HorizontalCenter | TextFormatFlags.NoPrefix );
-        top += ts.Height + 4;
-      }
 
       Series s = Series.Count > 0 ? Series[0] : null;
       var points = s != null ? BindPoints( s ) : new List<KeyValuePair<string, double?>>();
@@ -207,10 +192,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
       // Y range: from 0 (or the lowest value when below 0) to the top value, whole steps.
       double min = 0, max = 0, step = area.AxisY.Interval;
       var yLabels = new List<KeyValuePair<double, string>>();
-      if ( values.Count > 0 )
+      if ( values.Count > 0 && step > 0 )
       {
         double lo = Math.Min( 0, values.Min() ), hi = values.Max();
-        if ( step <= 0 || double.IsNaN( step ) ) step = NiceStep( hi - lo );
         min = Math.Floor( lo / step ) * step;
         max = Math.Ceiling( hi / step ) * step;
         if ( max <= min ) max = min + step;
@@ -229,7 +213,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
       if ( plot.Width <= 2 || plot.Height <= 2 ) return;
       FillBack( g, plot, Color.White, area.BackGradientStyle, area.BackSecondaryColor );
 
-      if ( points.Count > 0 && values.Count > 0 )
+      if ( yLabels.Count > 0 )
       {
         Func<double, float> yPos = v => (float)( plot.Bottom - ( v - min ) / ( max - min ) * plot.Height );
         float slot = plot.Width / (float)points.Count;
@@ -259,21 +243,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
           TextRenderer.DrawText( g, points[i].Key, Font, new Point( (int)( xPos( i ) - ls.Width / 2f ), plot.Bottom + 4 ), ForeColor, TextFormatFlags.NoPrefix );
         }
 
-        // The line; a run of missing Y values is bridged in EmptyPointStyle.Color.
+        // The line.
         g.SmoothingMode = SmoothingMode.AntiAlias;
         Color lineColor = s.Color.IsEmpty ? Color.SteelBlue : s.Color;
         using ( var pen = new Pen( lineColor, Math.Max( 1, s.BorderWidth ) ) )
-        using ( var emptyPen = new Pen( s.EmptyPointStyle.Color, Math.Max( 1, s.BorderWidth ) ) )
         using ( var brush = new SolidBrush( lineColor ) )
         {
-          int last = -1;
-          for ( int i = 0; i < points.Count; i++ )
-          {
-            if ( !points[i].Value.HasValue ) continue;
-            if ( last >= 0 )
-              g.DrawLine( last == i - 1 ? pen : emptyPen, xPos( last ), yPos( points[last].Value.Value ), xPos( i ), yPos( points[i].Value.Value ) );
-            last = i;
-          }
+          for ( int i = 1; i < points.Count; i++ )
+            if ( points[i - 1].Value.HasValue && points[i].Value.HasValue )
+              g.DrawLine( pen, xPos( i - 1 ), yPos( points[i - 1].Value.Value ), xPos( i ), yPos( points[i].Value.Value ) );
           if ( s.MarkerStyle == MarkerStyle.Circle )
           {
             float d = Math.Max( 6, s.BorderWidth * 3 );
