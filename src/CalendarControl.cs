@@ -399,7 +399,7 @@ internal sealed class CalendarControl : UserControl
     public void SetFrameColor(Color value)
     {
         frameColor = value;
-        framePanel.BackColor = frameColor;
+        calendarPanel.BackColor = frameColor;
     }
 
     public BorderStyle GetBorderStyle()
@@ -469,11 +469,12 @@ internal sealed class CalendarControl : UserControl
         var anoAntigo = displayYear;
         var mesAntigo = displayMonth;
         var diaAntigo = selectedDay;
-        // LoadMonth resets selectedDay to -1, so the old day is captured above first. selectedDay
-        // is set again only inside the branch below.
+        // LoadMonth resets selectedDay to -1, so the old day is captured above first and
+        // selectedDay is set again after FillDays.
         LoadMonth(ano, mes);
         // selectedDate is assigned before this call, so FillDays(false, ...) marks its cell.
         FillDays(false, ano, mes);
+        selectedDay = dia;
 
         if (ano != anoAntigo || mes != mesAntigo || dia != diaAntigo)
         {
@@ -481,7 +482,6 @@ internal sealed class CalendarControl : UserControl
             var data = new DateTime(ano, mes, dia);
             args.Day = dia;
             args.Date = data;
-            selectedDay = dia;
             OnDateChanged(args);
             // displayYear and displayMonth are updated only after the DateChanged handlers have
             // run, so handlers still see the previous shown month.
@@ -664,11 +664,15 @@ internal sealed class CalendarControl : UserControl
 
     private void LayoutCalendar()
     {
+        bool visivel = Visible;
         try
         {
             // Hidden while cells move so intermediate positions are not painted. The finally block
-            // restores visibility and clears resizing even if layout throws.
-            Visible = false;
+            // restores visibility, if it was shown, and clears resizing even if layout throws.
+            if (visivel)
+            {
+                Visible = false;
+            }
             Refresh();
             resizing = true;
 
@@ -772,7 +776,10 @@ internal sealed class CalendarControl : UserControl
         finally
         {
             resizing = false;
-            Visible = true;
+            if (visivel)
+            {
+                Visible = true;
+            }
             Refresh();
         }
     }
@@ -784,9 +791,13 @@ internal sealed class CalendarControl : UserControl
 
     private void FillDays(bool inicio, int vdAno, int vdMes)
     {
+        bool visivel = Visible;
         try
         {
-            Visible = false;
+            if (visivel)
+            {
+                Visible = false;
+            }
             var dtDataAtual = new DateTime(vdAno, vdMes, 01);
             // AddMonths rolls the year over, so January gives December of the previous year and
             // December gives January of the next.
@@ -919,7 +930,10 @@ internal sealed class CalendarControl : UserControl
 
         finally
         {
-            Visible = true;
+            if (visivel)
+            {
+                Visible = true;
+            }
         }
     }
 

@@ -292,7 +292,7 @@ internal sealed class CalendarMonth {
         Reset();
 
         // 年のチェック
-        if (year < 0 || 9999 < year) {
+        if (year < 1 || 9999 < year) {
             // An out-of-range year or month leaves the object as Reset left it: an empty grid,
             // zero days and Weekday.Non.
             return;
@@ -971,7 +971,7 @@ internal sealed class CalendarMonth {
                     shuubundate = 23;
                 }
                 else if (2012 <= year && year <= 2096) {
-                    shuubundate = 21;
+                    shuubundate = 22;
                 }
                 break;
 

@@ -214,7 +214,7 @@ internal sealed class CalendarView : UserControl {
 
 	public void SetBorderColor(Color value) {
 		borderColor = value;
-		innerPanel.BackColor = borderColor;
+		outerPanel.BackColor = borderColor;
 	}
 
 	public BorderStyle GetBorderStyle() {
@@ -277,12 +277,12 @@ internal sealed class CalendarView : UserControl {
 		displayMonth = month;
 		ResetMonth(year, month);
 		FillCells(false, year, month);
+		selectedDay = day;
 		if (year != previousYear || month != previousMonth || day != previousDay) {
 			var args = new DateChangedEventArgs();
 			var date = new DateTime(year, month, day);
 			args.Day = day;
 			args.Date = date;
-			selectedDay = day;
 			RaiseDaySelected(args);
 		}
 	}
@@ -447,12 +447,15 @@ internal sealed class CalendarView : UserControl {
 	}
 
 	private void LayoutCells() {
+		var shown = Visible;
 		try {
-			Visible = false;
+			if (shown) {
+				Visible = false;
+			}
 			Refresh();
 			// While this flag is set, OnResize returns at once, so a resize raised during layout
-			// cannot re-enter LayoutCells. The finally block clears it and shows the control again
-			// even if layout throws.
+			// cannot re-enter LayoutCells. The finally block clears it and shows the control again,
+			// if it was shown, even if layout throws.
 			isLayingOut = true;
 			var clientSize = ClientSize;
 			int availableHeight = clientSize.Height - 2;
@@ -515,7 +518,9 @@ internal sealed class CalendarView : UserControl {
 			}
 		} finally {
 			isLayingOut = false;
-			Visible = true;
+			if (shown) {
+				Visible = true;
+			}
 			Refresh();
 		}
 	}
@@ -525,8 +530,11 @@ internal sealed class CalendarView : UserControl {
 	}
 
 	private void FillCells(bool markToday, int year, int month) {
+		var shown = Visible;
 		try {
-			Visible = false;
+			if (shown) {
+				Visible = false;
+			}
 			var firstOfMonth = new DateTime(year, month, 1);
 			var previousMonthDate = firstOfMonth.AddMonths(-1);
 			var nextMonthDate = firstOfMonth.AddMonths(1);
@@ -613,8 +621,12 @@ internal sealed class CalendarView : UserControl {
 					nextMonthRow++;
 				}
 			}
+			// The notes go on the day numbers of the month now shown.
+			ApplyNotes();
 		} finally {
-			Visible = true;
+			if (shown) {
+				Visible = true;
+			}
 		}
 	}
 

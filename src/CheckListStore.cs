@@ -36,6 +36,8 @@ internal sealed class CheckListStore {
             }
 
         } catch {
+            // 読めないファイルを空のリストとして扱わない
+            throw;
         }
 
         // 戻り値
@@ -50,8 +52,8 @@ internal sealed class CheckListStore {
 
         // Writes the text and then rebuilds the table from that same text, so the result holds
         // only what ToText kept. Flagged rows are dropped, every flag comes back false, and
-        // existence is checked again. Any failure returns an empty table with the columns instead
-        // of the input.
+        // existence is checked again. A failure is thrown to the caller, whose table stays as it
+        // was.
         try {
             // ファイルへ保存する文字列
             string ifinf = ToText(inf);
@@ -71,8 +73,8 @@ internal sealed class CheckListStore {
         }
         // エラー時
         catch {
-            // テーブル作成
-            return ParseText(string.Empty);
+            // 呼び出し元へ伝える (入力のテーブルはそのまま)
+            throw;
         }
     }
 

@@ -1962,8 +1962,12 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     {
       try
       {
-        // ノードがない場合にはなにもしない
-        if ( selected_node == null ) return;
+        // ノードがない場合には表示をクリアする
+        if ( selected_node == null )
+        {
+          this.ClearDisplay();
+          return;
+        }
 
         DataRow row = ( DataRow )selected_node.Tag;
         string season = row[ColumnNames.processing_id].ToString();

@@ -340,7 +340,7 @@ internal sealed class CalendarView2 : UserControl {
     }
     public void SetGridBackColor(Color value) {
         gridBackColor = value;
-        pnlContainer.BackColor = gridBackColor;
+        pnlBorder.BackColor = gridBackColor;
     }
 
     public BorderStyle GetBorderStyle() {
@@ -405,13 +405,13 @@ internal sealed class CalendarView2 : UserControl {
 
         LoadMonth(year, month);
         FillDays(false, year, month);
+        selectedDay = day;
 
         if (year != oldYear || month != oldMonth || day != oldDay) {
             DateChangedEventArgs args = new DateChangedEventArgs();
             DateTime date = new DateTime(year, month, day);
             args.Day = day;
             args.Date = date;
-            selectedDay = day;
             RaiseDateSelected(args);
             displayYear = year;
             displayMonth = month;
@@ -603,10 +603,13 @@ internal sealed class CalendarView2 : UserControl {
     /// area of 142, cellWidth 20 and gridWidth 146. preferredSize comes to 148x128.
     /// </summary>
     private void LayoutCells() {
+        bool shown = this.Visible;
         try {
             // The control is hidden while its cells move so that half-laid-out states are not
-            // painted. The finally block shows it again even if layout throws.
-            this.Visible = false;
+            // painted. The finally block shows it again, if it was shown, even if layout throws.
+            if (shown) {
+                this.Visible = false;
+            }
             this.Refresh();
 
             resizing = true;
@@ -678,7 +681,9 @@ internal sealed class CalendarView2 : UserControl {
             }
         } finally {
             resizing = false;  
-            this.Visible = true;
+            if (shown) {
+                this.Visible = true;
+            }
             this.Refresh();
         }
     }
@@ -694,8 +699,11 @@ internal sealed class CalendarView2 : UserControl {
     /// 1.
     /// </summary>
     private void FillDays(bool initial, int year, int month) {
+        bool shown = this.Visible;
         try {
-            this.Visible = false;
+            if (shown) {
+                this.Visible = false;
+            }
 
             DateTime firstOfMonth = new DateTime(year, month, 1);
             DateTime previousDate = firstOfMonth.AddMonths(-1);
@@ -794,7 +802,9 @@ internal sealed class CalendarView2 : UserControl {
             }
 
         } finally {
-            this.Visible = true;
+            if (shown) {
+                this.Visible = true;
+            }
         }
     }
 

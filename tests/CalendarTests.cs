@@ -66,6 +66,11 @@ public class CalendarTests {
         CalendarDay[,] cells = Cells(view);
         Assert.Equal(1, cells[0, 6].GetDay());
         Assert.Equal(31, cells[5, 1].GetDay());
+
+        // A grid the host has hidden stays hidden when its month changes.
+        view.Visible = false;
+        view.SetDisplayMonth(9);
+        Assert.False(view.Visible);
     }
 
     [Fact]
@@ -98,6 +103,7 @@ public class CalendarTests {
         view.SetSelectedDate(target);
         view.SetSelectedDate(target);
         Assert.Equal(new[] { target }, raised);
+        Assert.Equal(15, view.GetSelectedDay());
         AssertGrid(view, target.Year, 3);
 
         Click(CellOfDay(view, 20));
@@ -175,6 +181,11 @@ public class CalendarTests {
         Assert.False(month.HasRowWithWeekdayNumber(6, 3));
         Assert.False(new CalendarMonth(2026, 2).HasDay(29));
         Assert.True(new CalendarMonth(2028, 2).HasDay(29));
+
+        // No year set: a month alone loads nothing.
+        CalendarMonth blank = new CalendarMonth();
+        blank.Month(5);
+        Assert.Equal(0, blank.LastDay());
     }
 
     private static int[] DayNumbers(DayCollection days) {
@@ -191,6 +202,7 @@ public class CalendarTests {
         Assert.True(CalendarMonth.IsVernalEquinox(new DateTime(2023, 3, 21)));
         Assert.False(CalendarMonth.IsVernalEquinox(new DateTime(2023, 3, 20)));
         Assert.True(CalendarMonth.IsAutumnalEquinox(new DateTime(2023, 9, 23)));
+        Assert.True(CalendarMonth.IsAutumnalEquinox(new DateTime(2024, 9, 22)));
         Assert.False(CalendarMonth.IsAutumnalEquinox(new DateTime(2023, 9, 23, 12, 0, 0)));
         Assert.False(CalendarMonth.IsVernalEquinox(new DateTime(2100, 3, 20)));
     }
@@ -208,5 +220,10 @@ public class CalendarTests {
         foreach (CalendarDay cell in Cells(view)) {
             Assert.Same(menu, cell.ContextMenuStrip);
         }
+
+        // The grid colour is the one-pixel frame around the grid.
+        view.Size = new Size(210, 170);
+        view.SetGridBackColor(Color.Red);
+        Assert.Equal(Color.Red, view.GetChildAtPoint(new Point(0, 40)).BackColor);
     }
 }

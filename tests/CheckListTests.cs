@@ -76,6 +76,18 @@ public class CheckListTests
             Assert.Equal(false, reloaded.Rows[0][0]);
             Assert.Equal(existing, reloaded.Rows[0][1]);
             Assert.Equal(true, reloaded.Rows[0][2]);
+
+            // A file that cannot be written is reported, not read back as an empty list.
+            File.Delete(CheckListFile());
+            Directory.CreateDirectory(CheckListFile());
+            try
+            {
+                Assert.Throws<UnauthorizedAccessException>(() => CheckListStore.SaveAndReload(reloaded));
+            }
+            finally
+            {
+                Directory.Delete(CheckListFile());
+            }
         });
     }
 

@@ -143,6 +143,10 @@ public class ScheduleBrowserTests
             Assert.All(questions, q => Assert.Contains("A", q));
             Assert.Equal(2, questions.Count);
             Assert.Equal("B 1 B 1", tree.Nodes[0].Text + " " + tree.Nodes.Count + " " + dt.Rows[0][ColumnNames.dataset_name] + " " + dt.Rows.Count);
+
+            // The last one deleted: nothing of it stays on show.
+            Modal.Run(() => Click(main, "_CMN_Delete"), Modal.Box(DialogResult.OK, questions));
+            Assert.Equal("0 0 ", tree.Nodes.Count + " " + List(main).Items.Count + " " + F<Label>(main, "_TitleTempDegreeLabel").Text);
         }
     }
 
