@@ -108,7 +108,7 @@ internal sealed class CalendarControl : UserControl
         calendarPanel.SuspendLayout();
         SuspendLayout();
         // 
-        //Panel1 
+        //framePanel 
         // 
         framePanel.Controls.Add(daysPanel);
         framePanel.Controls.Add(weekdayPanel);
@@ -117,7 +117,7 @@ internal sealed class CalendarControl : UserControl
         framePanel.Size = new System.Drawing.Size(89, 80);
         framePanel.TabIndex = 3;
         // 
-        //vwPainel4 
+        //daysPanel 
         // 
         daysPanel.Dock = System.Windows.Forms.DockStyle.Fill;
         daysPanel.Location = new System.Drawing.Point(0, 24);
@@ -125,7 +125,7 @@ internal sealed class CalendarControl : UserControl
         daysPanel.Size = new System.Drawing.Size(89, 56);
         daysPanel.TabIndex = 5;
         // 
-        //vwPainel3 
+        //weekdayPanel 
         // 
         weekdayPanel.Dock = System.Windows.Forms.DockStyle.Top;
         weekdayPanel.Location = new System.Drawing.Point(0, 0);
@@ -133,7 +133,7 @@ internal sealed class CalendarControl : UserControl
         weekdayPanel.Size = new System.Drawing.Size(89, 24);
         weekdayPanel.TabIndex = 3;
         // 
-        //vwPainelCalendario 
+        //calendarPanel 
         // 
         calendarPanel.Controls.Add(framePanel);
         calendarPanel.Location = new System.Drawing.Point(3, 3);
@@ -141,7 +141,7 @@ internal sealed class CalendarControl : UserControl
         calendarPanel.Size = new System.Drawing.Size(124, 132);
         calendarPanel.TabIndex = 4;
         // 
-        //ucCalendarioMes 
+        //CalendarControl 
         // 
         AutoScaleDimensions = new System.Drawing.SizeF(6.0f, 12.0f);
         AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -233,16 +233,16 @@ internal sealed class CalendarControl : UserControl
 
     private void DayCell_Click(object sender, EventArgs e)
     {
-        var vwPainel = (CalendarDay)sender;
+        var celula = (CalendarDay)sender;
 
         // Days shown from adjacent months cannot be picked.
-        if (vwPainel.GetState() == CellState.OtherMonth)
+        if (celula.GetState() == CellState.OtherMonth)
         {
             return;
         }
 
         // Clicking the already selected cell neither changes the marks nor raises DateChanged.
-        if (selectedRow == vwPainel.GetRow() && selectedColumn == vwPainel.GetColumn())
+        if (selectedRow == celula.GetRow() && selectedColumn == celula.GetColumn())
         {
             return;
         }
@@ -260,26 +260,24 @@ internal sealed class CalendarControl : UserControl
 
         if (selectOnClick)
         {
-            vwPainel.SetSelected(true);
+            celula.SetSelected(true);
         }
 
-        selectedRow = vwPainel.GetRow();
-        selectedColumn = vwPainel.GetColumn();
+        selectedRow = celula.GetRow();
+        selectedColumn = celula.GetColumn();
         var args = new DateChangedEventArgs();
         // The date is built from the shown year and month, which are always those of an in-month
         // cell because other-month cells return above.
-        var data = new DateTime(displayYear, displayMonth, vwPainel.GetDay());
-        args.Day = vwPainel.GetDay();
+        var data = new DateTime(displayYear, displayMonth, celula.GetDay());
+        args.Day = celula.GetDay();
         args.Date = data;
-        selectedDay = vwPainel.GetDay();
+        selectedDay = celula.GetDay();
         selectedDate = data;
         OnDateChanged(args);
     }
 
     private void DayCell_DoubleClick(object sender, EventArgs e)
     {
-        var vwPainel = (CalendarDay)sender;
-
         OnDoubleClick(e);
     }
 
@@ -289,21 +287,19 @@ internal sealed class CalendarControl : UserControl
     /// </summary>
     private void DayCell_MouseDown(object sender, MouseEventArgs e)
     {
-        var vwPainel = (CalendarDay)sender;
         OnMouseDown(e);
     }
 
     private void DayCell_MouseUp(object sender, MouseEventArgs e)
     {
-        var vwPainel = (CalendarDay)sender;
         OnMouseUp(e);
     }
     private void DayCell_MouseEnter(object sender, EventArgs e)
     {
-        var vwPainel = (CalendarDay)sender;
+        var celula = (CalendarDay)sender;
 
         // hovering is true over adjacent-month cells and false over in-month cells.
-        if (vwPainel.GetState() == CellState.OtherMonth)
+        if (celula.GetState() == CellState.OtherMonth)
         {
             hovering = true;
         }
@@ -317,7 +313,6 @@ internal sealed class CalendarControl : UserControl
 
     private void DayCell_MouseLeave(object sender, EventArgs e)
     {
-        var vwPainel = (CalendarDay)sender;
         OnMouseLeave(e);
     }
 
@@ -806,14 +801,9 @@ internal sealed class CalendarControl : UserControl
             var dtAnt = new CalendarMonth(dtDataAnt.Year, dtDataAnt.Month);
             var dtProx = new CalendarMonth(dtDataProx.Year, dtDataProx.Month);
 
-            calendarModel .LastRow();
-            calendarModel .FirstWeekday();
-            calendarModel .LastWeekday();
-            calendarModel .FirstWeekdayNumber();
-            calendarModel .LastWeekdayNumber();
 
             var primeiroDiaMesEncontrado = false;
-            var mesanterior = false;
+            var mesSeguinte = false;
             int dia = 1;
             var hoje = DateTime.Today;
 
@@ -825,30 +815,30 @@ internal sealed class CalendarControl : UserControl
 
                 for (int c = 0; c <= 6; c++)
                 {
-                    var px = dayCells[l, c];
-                    px.SetRow (l);
-                    px.SetColumn (c);
-                    px.SetSelected (false);
+                    var celula = dayCells[l, c];
+                    celula.SetRow (l);
+                    celula.SetColumn (c);
+                    celula.SetSelected (false);
                     int sem = c + 1;
                     DayInfo diaInfo;
                     diaInfo = calendarModel .FindCellInRowOnWeekdayNumber(lin, sem);
 
                     if (diaInfo == null)
                     {
-                        px.SetState(CellState.OtherMonth);
+                        celula.SetState(CellState.OtherMonth);
 
                         if (primeiroDiaMesEncontrado)
                         {
-                            mesanterior = true;
+                            mesSeguinte = true;
                         }
 
                         // Once a day of this month has been found, every later empty cell belongs
                         // to the next month. The cell takes the day from row dia of dtProx in the
                         // same weekday column.
-                        if (mesanterior)
+                        if (mesSeguinte)
                         {
                             diaInfo = dtProx.FindCellInRowOnWeekdayNumber(dia, sem);
-                            px.SetDay(diaInfo.GetDayNumber());
+                            celula.SetDay(diaInfo.GetDayNumber());
                         }
                         else
                         {
@@ -856,7 +846,7 @@ internal sealed class CalendarControl : UserControl
                             // take the days in the last row of the previous month at the same
                             // weekday column.
                             diaInfo = dtAnt.FindCellInRowOnWeekdayNumber(dtAnt.LastRow(), sem);
-                            px.SetDay(diaInfo.GetDayNumber());
+                            celula.SetDay(diaInfo.GetDayNumber());
                         }
                     }
                     else
@@ -865,18 +855,18 @@ internal sealed class CalendarControl : UserControl
 
                         if (sem.Equals(1))
                         {
-                            px.SetState(CellState.Sunday);
+                            celula.SetState(CellState.Sunday);
                         }
                         else if (sem.Equals(7))
                         {
-                            px.SetState(CellState.Saturday);
+                            celula.SetState(CellState.Saturday);
                         }
                         else
                         {
-                            px.SetState(CellState.Weekday);
+                            celula.SetState(CellState.Weekday);
                         }
 
-                        px.SetDay(diaInfo.GetDayNumber());
+                        celula.SetDay(diaInfo.GetDayNumber());
 
                         // Today's state replaces the Sunday or Saturday state set above. It
                         // applies only when the shown month is the current month.
@@ -886,11 +876,11 @@ internal sealed class CalendarControl : UserControl
 
                             if (diaem.Equals (hoje.Day))
                             {
-                                px.SetState(CellState.Today);
+                                celula.SetState(CellState.Today);
 
                                 if (inicio )
                                 {
-                                    px.SetSelected (true);
+                                    celula.SetSelected (true);
                                 }
                             }
                         }
@@ -911,7 +901,7 @@ internal sealed class CalendarControl : UserControl
                             {
                                 if (diaInfo.GetDate().Day.Equals(selectedDate.Day))
                                 {
-                                    px.SetSelected (true);
+                                    celula.SetSelected (true);
                                 }
                             }
                         }
@@ -921,7 +911,7 @@ internal sealed class CalendarControl : UserControl
                 // dia advances only after the trailing part has begun. If the month ends in grid
                 // row 5, the trailing cells in row 5 use row 1 of the next month and row 6 uses
                 // row 2.
-                if (mesanterior)
+                if (mesSeguinte)
                 {
                     dia += 1;
                 }
@@ -1017,13 +1007,13 @@ internal sealed class CalendarControl : UserControl
         {
             for (int j = 0; j <= 6; j++)
             {
-                CalendarDay limiteInferior = dayCells[i, j];
+                CalendarDay celula = dayCells[i, j];
 
-                if (limiteInferior.GetState() != CellState.OtherMonth)
+                if (celula.GetState() != CellState.OtherMonth)
                 {
-                    if (limiteInferior.GetDay().Equals(dia))
+                    if (celula.GetDay().Equals(dia))
                     {
-                        return limiteInferior;
+                        return celula;
                     }
                 }
             }

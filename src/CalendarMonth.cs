@@ -175,9 +175,9 @@ internal sealed class CalendarMonth {
     /// <summary>
     /// カレンダー情報の集合プロパティ(セッター)
     /// </summary>
-    /// <param name="calinfs">カレンダー情報の集合クラス</param>
-    public void Days(DayCollection calinfs) {
-        this.days = calinfs;
+    /// <param name="days">カレンダー情報の集合クラス</param>
+    public void Days(DayCollection days) {
+        this.days = days;
     }
 
     /// <summary>
@@ -191,9 +191,9 @@ internal sealed class CalendarMonth {
     /// <summary>
     /// 項目の集合プロパティ(セッター)
     /// </summary>
-    /// <param name="holpers">項目の集合</param>
-    public void Entries(ArrayList holpers) {
-        this.entries = holpers;
+    /// <param name="entries">項目の集合</param>
+    public void Entries(ArrayList entries) {
+        this.entries = entries;
     }
 
     /// <summary>
@@ -207,9 +207,9 @@ internal sealed class CalendarMonth {
     /// <summary>
     /// 参照用の集合プロパティ(セッター)
     /// </summary>
-    /// <param name="prms">参照用の集合</param>
-    public void Lookup(Hashtable prms) {
-        this.lookup = prms;
+    /// <param name="lookup">参照用の集合</param>
+    public void Lookup(Hashtable lookup) {
+        this.lookup = lookup;
     }
 
     /// <summary>
@@ -220,33 +220,33 @@ internal sealed class CalendarMonth {
     public DayInfo GetDay(int no) {
         // Day number no is read from position no - 1. This relies on days holding the month in
         // date order from the 1st, as LoadMonth adds them.
-        return (DayInfo)this.days.ceq(no - 1);
+        return this.days.GetItem(no - 1);
     }
 
     /// <summary>
     /// カレンダー情報取得
     /// </summary>
-    /// <param name="helper">行</param>
+    /// <param name="row">行</param>
     /// <param name="day">曜日</param>
     /// <returns>カレンダー情報</returns>
-    public DayInfo GetCell(int helper, Weekday day) {
+    public DayInfo GetCell(int row, Weekday day) {
         // Only the row is range-checked here, so day must be one of Sun..Sat.
-        if (helper < 1 || helper > 6) { return null; }
-        return (DayInfo)this.cells[helper - 1, (int)day - 1];
+        if (row < 1 || row > 6) { return null; }
+        return this.cells[row - 1, (int)day - 1];
     }
 
     /// <summary>
     /// カレンダー情報取得
     /// </summary>
-    /// <param name="helper">行</param>
+    /// <param name="row">行</param>
     /// <param name="col">列</param>
     /// <returns>カレンダー情報</returns>
-    public DayInfo GetCell(int helper, int col) {
+    public DayInfo GetCell(int row, int col) {
         // Returns null only for a row outside 1..6 or a column outside 1..7. An in-range slot that
         // the month does not cover returns the blank DayInfo from Reset.
-        if (helper < 1 || helper > 6) { return null; }
+        if (row < 1 || row > 6) { return null; }
         if (col < 1 || col > 7) { return null; }
-        return (DayInfo)this.cells[helper - 1, col - 1];
+        return this.cells[row - 1, col - 1];
     }
 
     /// <summary>
@@ -268,11 +268,11 @@ internal sealed class CalendarMonth {
         this.lastWeekday = Weekday.Non;
         // カレンダー情報の集合を初期化
         this.cells = new DayInfo[6, 7];
-        for (int helpy = 0; helpy < 6; helpy++) {
+        for (int row = 0; row < 6; row++) {
             for (int col = 0; col < 7; col++) {
                 // Blank instances rather than null, so HasDay and the other grid scans can call
                 // members on every slot.
-                this.cells[helpy, col] = new DayInfo();
+                this.cells[row, col] = new DayInfo();
             }
         }
         // カレンダー情報の集合を初期化
@@ -304,20 +304,20 @@ internal sealed class CalendarMonth {
         }
 
         // 対象月の１日,月末のインスタンスを生成
-        DateTime st = new DateTime(year, month, 1); // 対象月の１日
-        DateTime wk1 = st.AddMonths(1);     // 対象月の１日に一ヶ月を足した翌月１日
+        DateTime firstDate = new DateTime(year, month, 1); // 対象月の１日
+        DateTime nextMonthFirstDate = firstDate.AddMonths(1);     // 対象月の１日に一ヶ月を足した翌月１日
         // The day before the 1st of the next month gives the real month length. For example,
         // February 2024 ends on the 29th and February 2023 on the 28th.
-        DateTime el = wk1.AddDays(-1);     // 翌月の１日から１日を引いた対象月の末日
+        DateTime lastDate = nextMonthFirstDate.AddDays(-1);     // 翌月の１日から１日を引いた対象月の末日
 
         // カレンダー情報を作成
-        this.firstDay = st.Day;     // 開始日
-        this.firstWeekday = this.ToWeekday(st.DayOfWeek); // 開始曜日
+        this.firstDay = firstDate.Day;     // 開始日
+        this.firstWeekday = this.ToWeekday(firstDate.DayOfWeek); // 開始曜日
         // The 1st is always in row 1, and WeekColumnOf gives 1 for day 1 whatever its weekday.
         this.startColumn = 1;          // 開始列
         this.startRow = 1;          // 開始行
-        this.lastDay = el.Day;     // 終了日
-        this.lastWeekday = this.ToWeekday(el.DayOfWeek); // 終了曜日
+        this.lastDay = lastDate.Day;     // 終了日
+        this.lastWeekday = this.ToWeekday(lastDate.DayOfWeek); // 終了曜日
         // WeekColumnOf counts weeks from the 1st, so a 31-day month gives 5 here and a 28-day
         // month gives 4.
         this.lastColumn = this.WeekColumnOf(this.firstWeekday, this.lastDay); // 終了列
@@ -327,32 +327,32 @@ internal sealed class CalendarMonth {
 
         // One DayInfo per day, added to days in date order. GetDay and the Find methods depend on
         // that order.
-        for (DateTime cday = st; cday <= el; cday = cday.AddDays(1)) {
+        for (DateTime date = firstDate; date <= lastDate; date = date.AddDays(1)) {
             // カレンダー情報を作成
 
             // カレンダー情報のインスタンスの生成
-            DayInfo calinf = new DayInfo(cday);
+            DayInfo info = new DayInfo(date);
 
             // カレンダー情報をカレンダー情報の集合に追加
-            this.days.ceq(calinf);
+            this.days.Add(info);
 
-            Weekday DayOfWeek = this.ToWeekday(cday.DayOfWeek); // 本日の曜日
+            Weekday weekday = this.ToWeekday(date.DayOfWeek); // 本日の曜日
             // The row and the WeekColumnOf value are stored on the day. The grid slot below,
             // however, takes its column from the weekday, so the two column notions differ.
-            int row = this.WeekRowOf(this.firstWeekday, calinf.GetDayNumber()); // 本日の行
-            int col = this.WeekColumnOf(this.firstWeekday, calinf.GetDayNumber()); // 本日の列
+            int row = this.WeekRowOf(this.firstWeekday, info.GetDayNumber()); // 本日の行
+            int col = this.WeekColumnOf(this.firstWeekday, info.GetDayNumber()); // 本日の列
 
             // カレンダー情報のインスタンスにセット
-            calinf.cej = DayOfWeek;
-            calinf.ceh = row;
-            calinf.cei = col;
+            info.weekday = weekday;
+            info.row = row;
+            info.column = col;
             // 曜日の表示用文字列をセット
-            calinf.cek = WeekdayName(DayOfWeek);
-            calinf.cel = WeekdayShortName(DayOfWeek);
-            calinf.cem = WeekdayNarrowName(DayOfWeek);
+            info.weekdayName = WeekdayName(weekday);
+            info.weekdayShortName = WeekdayShortName(weekday);
+            info.weekdayNarrowName = WeekdayNarrowName(weekday);
 
             // カレンダー情報のインスタンスを配列に格納
-            this.cells[row - 1, (int)DayOfWeek - 1] = calinf;
+            this.cells[row - 1, (int)weekday - 1] = info;
         }
     }
 
@@ -395,7 +395,7 @@ internal sealed class CalendarMonth {
     public int WeekRowOf(Weekday firstDayOfWeek, int day) {
         // (対象日 + (1週目の曜日 - 1))/7 を切り上げる。
 
-        decimal dec1 = (decimal)(day + ((int)firstDayOfWeek - 1));  // 対象日 + (1週目の曜日(日曜起算) - 1) 
+        decimal dec1 = day + ((int)firstDayOfWeek - 1);  // 対象日 + (1週目の曜日(日曜起算) - 1) 
         decimal dec2 = dec1 / new decimal(7); // (対象日 + (1週目の曜日(日曜起算) - 1)) / 7
         // Pads the day by the number of weekdays before the 1st, then rounds up. With the 1st on a
         // Wednesday (numbered 4), day 4 gives 7 / 7 = row 1 and day 5 gives 8 / 7, which rounds up
@@ -414,26 +414,25 @@ internal sealed class CalendarMonth {
         // For a first weekday numbered 1..7, the result always equals day / 7 rounded up. Days 1-7
         // give 1 and days 8-14 give 2. This is not the grid column, which LoadMonth takes from the
         // weekday.
-        decimal dec1 = (decimal)(day + ((int)firstDayOfWeek - 1)); // 対象日 + (1週目の曜日(日曜起算) - 1) 
+        decimal dec1 = day + ((int)firstDayOfWeek - 1); // 対象日 + (1週目の曜日(日曜起算) - 1) 
         decimal dec2 = dec1 / new decimal(7);
         int result = (int)Math.Ceiling(dec2); // (対象日 + (1週目の曜日(日曜起算) - 1)) / 7
-        int result2 = result;
         // 日曜から始まった場合はそのまま
         if (firstDayOfWeek == Weekday.Sun) {
-            return result2;
+            return result;
         }
         // Adding (first - 1) raises the rounded quotient by one exactly when day % 7 is 0 or
         // exceeds 8 - first, and this step takes that extra one back. For example, with the 1st on
         // a Saturday (7), day 2 gives 8 / 7 rounded up to 2; the remainder 2 is greater than 1, so
         // the result is 1.
         int calcBase = 7 - ((int)firstDayOfWeek - 1);    //　検証に使用する算出結果
-        decimal dec3 = (decimal)day % new decimal(7);// 対象日を7で割る
+        decimal dec3 = day % new decimal(7);// 対象日を7で割る
         // 割ってあまりがない場合(あまりが0の場合)、あまりが算出結果より大きい場合
         if ((dec3 == new decimal(0)) || (calcBase < dec3)) {
             // 結果から1を引く。
-            result2 -= 1;
+            result -= 1;
         }
-        return result2;
+        return result;
     }
 
     /// <summary>
@@ -454,17 +453,17 @@ internal sealed class CalendarMonth {
     /// <param name="end">終了日</param>
     /// <returns>カレンダー情報集合</returns>
     public DayCollection FindDaysInRangeOnWeekday(Weekday week, int start, int end) {
-        DayCollection tmprc = new DayCollection();
+        DayCollection result = new DayCollection();
         // start and end are day numbers of this month, both inclusive, and each goes through
         // GetDay.
-        for (int helpi = start; helpi <= end; helpi++) {
-            DayInfo calinf = this.GetDay(helpi);
-            if (calinf.dzv().Equals(week)) {
+        for (int day = start; day <= end; day++) {
+            DayInfo info = this.GetDay(day);
+            if (info.GetWeekday().Equals(week)) {
                 // リストに追加
-                tmprc.ceq(calinf);
+                result.Add(info);
             }
         }
-        return tmprc;
+        return result;
     }
 
     /// <summary>
@@ -484,17 +483,17 @@ internal sealed class CalendarMonth {
     /// <param name="end">終了日</param>
     /// <returns>カレンダー情報集合</returns>
     public DayCollection FindDaysInRangeOnWeekdayNumber(int week, int start, int end) {
-        DayCollection tmprc = new DayCollection();
-        for (int helpi = start; helpi <= end; helpi++) {
-            DayInfo calinf = this.GetDay(helpi);
+        DayCollection result = new DayCollection();
+        for (int day = start; day <= end; day++) {
+            DayInfo info = this.GetDay(day);
             // The int is cast to Weekday and compared as an enum, so it must use the Weekday
             // numbering.
-            if (calinf.dzv().Equals((Weekday)week)) {
+            if (info.GetWeekday().Equals((Weekday)week)) {
                 // リストに追加
-                tmprc.ceq(calinf);
+                result.Add(info);
             }
         }
-        return tmprc;
+        return result;
     }
 
     /// <summary>
@@ -513,19 +512,19 @@ internal sealed class CalendarMonth {
     /// <param name="end">終了行</param>
     /// <returns>カレンダー情報</returns>
     public DayCollection FindDaysInRowRange(int start, int end) {
-        DayCollection tmprc = new DayCollection();
+        DayCollection result = new DayCollection();
         // Results come back in day order. Each day is added at most once, since it can equal only
         // one row number in start..end.
-        for (int helpi = this.firstDay; helpi <= this.lastDay; helpi++) {
-            DayInfo calinf = this.GetDay(helpi);
-            for (int helpx = start; helpx <= end; helpx++) {
-                if (calinf.cep().Equals(helpx)) {
+        for (int day = this.firstDay; day <= this.lastDay; day++) {
+            DayInfo info = this.GetDay(day);
+            for (int row = start; row <= end; row++) {
+                if (info.GetRow().Equals(row)) {
                     // リストに追加
-                    tmprc.ceq(calinf);
+                    result.Add(info);
                 }
             }
         }
-        return tmprc;
+        return result;
     }
 
     /// <summary>
@@ -544,18 +543,18 @@ internal sealed class CalendarMonth {
     /// <param name="end">終了列</param>
     /// <returns>カレンダー情報</returns>
     public DayCollection FindDaysInColumnRange(int start, int end) {
-        DayCollection tmprc = new DayCollection();
+        DayCollection result = new DayCollection();
         // Same as FindDaysInRowRange, matched on the column value stored on each day.
-        for (int helpi = this.firstDay; helpi <= this.lastDay; helpi++) {
-            DayInfo calinf = this.GetDay(helpi);
-            for (int helpx = start; helpx <= end; helpx++) {
-                if (calinf.ceo().Equals(helpx)) {
+        for (int day = this.firstDay; day <= this.lastDay; day++) {
+            DayInfo info = this.GetDay(day);
+            for (int column = start; column <= end; column++) {
+                if (info.GetColumn().Equals(column)) {
                     // リストに追加
-                    tmprc.ceq(calinf);
+                    result.Add(info);
                 }
             }
         }
-        return tmprc;
+        return result;
     }
 
     /// <summary>
@@ -565,10 +564,10 @@ internal sealed class CalendarMonth {
     /// <param name="week">曜日</param>
     /// <returns>カレンダー情報</returns>
     public DayInfo FindCellInRowOnWeekday(int line, Weekday week) {
-        DayCollection helper = this.FindDaysInRow(line);
-        foreach (DayInfo helperx in helper) {
-            if (helperx.dzv().Equals(week)) {
-                return helperx;
+        DayCollection rowDays = this.FindDaysInRow(line);
+        foreach (DayInfo info in rowDays) {
+            if (info.GetWeekday().Equals(week)) {
+                return info;
             }
         }
         // Null when no day of the month falls in that row on that weekday, for example row 1
@@ -593,10 +592,10 @@ internal sealed class CalendarMonth {
     /// <param name="week">曜日</param>
     /// <returns>カレンダー情報</returns>
     public DayInfo FindCellInColumnOnWeekday(int col, Weekday week) {
-        DayCollection helper = this.FindDaysInColumn(col);
-        foreach (DayInfo helperx in helper) {
-            if (helperx.dzv().Equals(week)) {
-                return helperx;
+        DayCollection columnDays = this.FindDaysInColumn(col);
+        foreach (DayInfo info in columnDays) {
+            if (info.GetWeekday().Equals(week)) {
+                return info;
             }
         }
         return null;
@@ -609,12 +608,12 @@ internal sealed class CalendarMonth {
     /// <param name="week">曜日</param>
     /// <returns>カレンダー情報</returns>
     public DayInfo FindCellInColumnOnWeekdayNumber(int col, int week) {
-        DayCollection helper = this.FindDaysInColumn(col);
-        foreach (DayInfo helperx in helper) {
+        DayCollection columnDays = this.FindDaysInColumn(col);
+        foreach (DayInfo info in columnDays) {
             // Compares the weekday as an int instead of casting the argument, with the same
             // outcome as the row version.
-            if (((int)helperx.dzv()).Equals(week)) {
-                return helperx;
+            if (((int)info.GetWeekday()).Equals(week)) {
+                return info;
             }
         }
         return null;
@@ -629,9 +628,9 @@ internal sealed class CalendarMonth {
         // Values outside 1..31 are rejected without scanning. Inside that range, the scan of all
         // 42 slots decides, so the month length matters.
         if ((0 < day && day < 32)) {
-            for (int helpy = 0; helpy < 6; helpy++) {
-                for (int x = 0; x < 7; x++) {
-                    if (this.cells[helpy, x].GetDayNumber().Equals(day)) { return true; }
+            for (int row = 0; row < 6; row++) {
+                for (int column = 0; column < 7; column++) {
+                    if (this.cells[row, column].GetDayNumber().Equals(day)) { return true; }
                 }
             }
         }
@@ -646,11 +645,10 @@ internal sealed class CalendarMonth {
     /// <returns>true:ある,false:ない</returns>
     public bool HasRowWithWeekdayNumber(int line, int week) {
         // Scans all 42 slots, blank ones included, matching on the row stored on each day.
-        for (int helpx = 0; helpx < 6; helpx++) {
-            for (int y = 0; y < 7; y++) {
-                int hlp = this.cells[helpx, y].cep();
-                if (hlp.Equals(line)) {
-                    if (((int)this.cells[helpx, y].dzv()).Equals(week)) { return true; }
+        for (int row = 0; row < 6; row++) {
+            for (int column = 0; column < 7; column++) {
+                if (this.cells[row, column].GetRow().Equals(line)) {
+                    if (((int)this.cells[row, column].GetWeekday()).Equals(week)) { return true; }
                 }
             }
         }
@@ -664,9 +662,9 @@ internal sealed class CalendarMonth {
     /// <param name="week">曜日列挙体</param>
     /// <returns>true:ある,false:ない</returns>
     public bool HasRowWithWeekday(int line, Weekday week) {
-        for (int helpx = 0; helpx < 6; helpx++) {
-            for (int y = 0; y < 7; y++) {
-                if (this.cells[helpx, y].cep().Equals(line) && this.cells[helpx, y].dzv().Equals(week)) { return true; }
+        for (int row = 0; row < 6; row++) {
+            for (int column = 0; column < 7; column++) {
+                if (this.cells[row, column].GetRow().Equals(line) && this.cells[row, column].GetWeekday().Equals(week)) { return true; }
             }
         }
         return false;
@@ -679,11 +677,10 @@ internal sealed class CalendarMonth {
     /// <param name="week">曜日int型</param>
     /// <returns>true:ある,false:ない</returns>
     public bool HasColumnWithWeekdayNumber(int col, int week) {
-        for (int helpx = 0; helpx < 6; helpx++) {
-            for (int y = 0; y < 7; y++) {
-                int hlp = this.cells[helpx, y].ceo();
-                if (hlp.Equals(col)) {
-                    if (((int)this.cells[helpx, y].dzv()).Equals(week)) { return true; }
+        for (int row = 0; row < 6; row++) {
+            for (int column = 0; column < 7; column++) {
+                if (this.cells[row, column].GetColumn().Equals(col)) {
+                    if (((int)this.cells[row, column].GetWeekday()).Equals(week)) { return true; }
                 }
             }
         }
@@ -697,9 +694,9 @@ internal sealed class CalendarMonth {
     /// <param name="week">曜日列挙体</param>
     /// <returns>true:ある,false:ない</returns>
     public bool HasColumnWithWeekday(int col, Weekday week) {
-        for (int helpx = 0; helpx < 6; helpx++) {
-            for (int y = 0; y < 7; y++) {
-                if (this.cells[helpx, y].ceo().Equals(col) && this.cells[helpx, y].dzv().Equals(week)) { return true; }
+        for (int row = 0; row < 6; row++) {
+            for (int column = 0; column < 7; column++) {
+                if (this.cells[row, column].GetColumn().Equals(col) && this.cells[row, column].GetWeekday().Equals(week)) { return true; }
             }
         }
         return false;
@@ -746,7 +743,7 @@ internal sealed class CalendarMonth {
     /// </summary>
     public string DayNameOf(int day) {
         // day must be a day number of the loaded month.
-        Weekday week = this.GetDay(day).dzv();
+        Weekday week = this.GetDay(day).GetWeekday();
         return CalendarMonth.WeekdayName(week);
     }
 
@@ -788,7 +785,7 @@ internal sealed class CalendarMonth {
     /// 指定した日の曜日に対応する表示用の文字列を返す
     /// </summary>
     public string DayShortNameOf(int day) {
-        Weekday week = this.GetDay(day).dzv();
+        Weekday week = this.GetDay(day).GetWeekday();
         return CalendarMonth.WeekdayShortName(week);
     }
 
@@ -830,7 +827,7 @@ internal sealed class CalendarMonth {
     /// 指定した日の曜日に対応する表示用の文字列を返す
     /// </summary>
     public string DayNarrowNameOf(int day) {
-        Weekday week = this.GetDay(day).dzv();
+        Weekday week = this.GetDay(day).GetWeekday();
         return CalendarMonth.WeekdayNarrowName(week);
     }
 
@@ -872,7 +869,7 @@ internal sealed class CalendarMonth {
     /// 指定した日の曜日に対応する表示用の文字列を返す
     /// </summary>
     public string DayDisplayNameOf(int day) {
-        Weekday week = this.GetDay(day).dzv();
+        Weekday week = this.GetDay(day).GetWeekday();
         return CalendarMonth.WeekdayDisplayName(week);
     }
 

@@ -53,21 +53,21 @@ internal static class CalendarPalette {
 
 /// <summary>
 /// One day of a month model. The blank instance (day 0, Weekday.Non) fills the grid slots that the
-/// month does not cover. The month model sets the weekday (cej), row (ceh), column (cei) and the
-/// three weekday name texts (cek, cel, cem).
+/// month does not cover. The month model sets the weekday, row, column and the three weekday name
+/// texts.
 /// </summary>
 internal sealed class DayInfo {
     private DateTime date;
     private int day;
-    internal Weekday cej;
-    internal int ceh;
-    internal int cei;
-    internal string cek = string.Empty;
-    internal string cel = string.Empty;
-    internal string cem = string.Empty;
+    internal Weekday weekday;
+    internal int row;
+    internal int column;
+    internal string weekdayName = string.Empty;
+    internal string weekdayShortName = string.Empty;
+    internal string weekdayNarrowName = string.Empty;
 
     public DayInfo() {
-        cej = Weekday.Non;
+        weekday = Weekday.Non;
     }
 
     public DayInfo(DateTime date) {
@@ -86,16 +86,16 @@ internal sealed class DayInfo {
         return day;
     }
 
-    public Weekday dzv() {
-        return cej;
+    public Weekday GetWeekday() {
+        return weekday;
     }
 
-    public int cep() {
-        return ceh;
+    public int GetRow() {
+        return row;
     }
 
-    public int ceo() {
-        return cei;
+    public int GetColumn() {
+        return column;
     }
 }
 
@@ -103,11 +103,11 @@ internal sealed class DayInfo {
 /// DayInfo items in the order they were added.
 /// </summary>
 internal sealed class DayCollection : CollectionBase {
-    public int ceq(DayInfo info) {
+    public int Add(DayInfo info) {
         return List.Add(info);
     }
 
-    public DayInfo ceq(int index) {
+    public DayInfo GetItem(int index) {
         return (DayInfo)List[index];
     }
 }
@@ -139,11 +139,11 @@ internal sealed class CalendarItem {
         this.text = text;
     }
 
-    public int aki() {
+    public int GetDay() {
         return day;
     }
 
-    public string dnm() {
+    public string GetText() {
         return text;
     }
 }

@@ -540,11 +540,6 @@ internal sealed class CalendarView : UserControl {
 			var nextMonthDate = firstOfMonth.AddMonths(1);
 			var previousMonth = new CalendarMonth(previousMonthDate.Year, previousMonthDate.Month);
 			var nextMonth = new CalendarMonth(nextMonthDate.Year, nextMonthDate.Month);
-			monthInfo.LastRow();
-			monthInfo.FirstWeekday();
-			monthInfo.LastWeekday();
-			monthInfo.FirstWeekdayNumber();
-			monthInfo.LastWeekdayNumber();
 			var monthStarted = false;
 			var monthEnded = false;
 			// Cells after the month's last day take their numbers from the next month, starting at
@@ -756,8 +751,8 @@ internal sealed class CalendarView : UserControl {
 		// Notes match by day number against in-range cells only. When two notes share a day, the
 		// one with the higher index wins.
 		for (int index = 0; index < notes.Count; index++) {
-			var noteDay = notes.GetItem(index).aki();
-			var noteText = notes.GetItem(index).dnm();
+			var noteDay = notes.GetItem(index).GetDay();
+			var noteText = notes.GetItem(index).GetText();
 			for (int row = 0; row < 6; row++) {
 				for (int column = 0; column < 7; column++) {
 					if (cells[row, column] != null) {

@@ -165,10 +165,10 @@ public class CalendarTests {
 
         DayInfo ninth = month.GetDay(9);
         Assert.Equal(new DateTime(2026, 8, 9), ninth.GetDate());
-        Assert.Equal(Weekday.Sun, ninth.dzv());
-        Assert.Equal(3, ninth.cep());
-        Assert.Equal(2, ninth.ceo());
-        Assert.Equal(CalendarMonth.WeekdayName(Weekday.Sun), ninth.cek);
+        Assert.Equal(Weekday.Sun, ninth.GetWeekday());
+        Assert.Equal(3, ninth.GetRow());
+        Assert.Equal(2, ninth.GetColumn());
+        Assert.Equal(CalendarMonth.WeekdayName(Weekday.Sun), ninth.weekdayName);
 
         Assert.Equal(1, month.FindCellInRowOnWeekdayNumber(1, 7).GetDayNumber());
         Assert.Null(month.FindCellInRowOnWeekday(1, Weekday.Fri));

@@ -204,7 +204,6 @@ internal sealed class CalendarView2 : UserControl {
     }
 
     private void Day_DoubleClick(object sender, System.EventArgs e) {
-        CalendarDay day = (CalendarDay)sender;
         this.OnDoubleClick(e);
     }
 
@@ -213,12 +212,10 @@ internal sealed class CalendarView2 : UserControl {
     /// The location in the MouseEventArgs stays relative to the cell.
     /// </summary>
     private void Day_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
-        CalendarDay day = (CalendarDay)sender;
         base.OnMouseDown(e);
     }
 
     private void Day_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
-        CalendarDay day = (CalendarDay)sender;
         this.OnMouseUp(e);
     }
 
@@ -238,7 +235,6 @@ internal sealed class CalendarView2 : UserControl {
     }
 
     private void Day_MouseLeave(object sender, System.EventArgs e) {
-        CalendarDay day = (CalendarDay)sender;
         this.OnMouseLeave(e);
     }
 
@@ -712,11 +708,6 @@ internal sealed class CalendarView2 : UserControl {
             CalendarMonth previousMonth = new CalendarMonth(previousDate.Year, previousDate.Month);
             CalendarMonth nextMonth = new CalendarMonth(nextDate.Year, nextDate.Month);
 
-            calendarMonth.LastRow();
-            calendarMonth.FirstWeekday();
-            calendarMonth.LastWeekday();
-            calendarMonth.FirstWeekdayNumber();
-            calendarMonth.LastWeekdayNumber();
 
             bool inMonth = false;
             bool pastMonth = false;
@@ -997,8 +988,7 @@ sealed class CalendarItemCollection : System.Collections.CollectionBase {
     }
 
     public void Insert(int index, CalendarItem item) {
-        CalendarItem value = item;
-        List.Insert(index, value);
+        List.Insert(index, item);
     }
 
     public bool Contains(CalendarItem item) {
