@@ -35,7 +35,7 @@ internal static class AppHelper
     /// <summary>
     /// 入力チェックの警告を表示する
     /// </summary>
-    internal static void bja(IWin32Window owner, string text)
+    internal static void Show_WarningMessageBox(IWin32Window owner, string text)
     {
         MessageBox.Show(owner, text, MyProject.Application.Info.Title, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
@@ -159,7 +159,7 @@ internal static class AppHelper
     /// <summary>
     /// プログラムがファイルを置くフォルダ (区切り文字で終わる)
     /// </summary>
-    internal static string biz()
+    internal static string Get_ProgramFolder()
     {
         return AppDomain.CurrentDomain.BaseDirectory;
     }

@@ -14,12 +14,12 @@ internal static class AppResources
     // 印刷の余白 (1/100 インチ)
     internal const int margin_of_printing = 50;
 
-    // チェックリストファイルの名前と拡張子 (AppHelper.biz() の後に続く)
-    internal const string cni = "CheckList";
-    internal const string cnl = ".txt";
+    // チェックリストファイルの名前と拡張子 (AppHelper.Get_ProgramFolder() の後に続く)
+    internal const string check_list_file_name = "CheckList";
+    internal const string check_list_file_extension = ".txt";
 
     // チェックリストのテーブル名
-    internal const string cnx = "CheckList";
+    internal const string check_list_table_name = "CheckList";
 
     /// <summary>
     /// グラフの既定の色

@@ -27,7 +27,7 @@ internal sealed class CheckListStore {
         // 処理開始
         try {
             // ファイルパス
-            string wkfile = AppHelper.biz() + AppResources.cni + AppResources.cnl;
+            string wkfile = AppHelper.Get_ProgramFolder() + AppResources.check_list_file_name + AppResources.check_list_file_extension;
 
             // *ファイル在時
             if (File.Exists(wkfile)) {
@@ -59,7 +59,7 @@ internal sealed class CheckListStore {
             string ifinf = ToText(inf);
 
             // ファイルパス
-            string wkfile = AppHelper.biz() + AppResources.cni + AppResources.cnl;
+            string wkfile = AppHelper.Get_ProgramFolder() + AppResources.check_list_file_name + AppResources.check_list_file_extension;
 
             // ファイル出力
             File.WriteAllText(wkfile, ifinf);
@@ -126,7 +126,7 @@ internal sealed class CheckListStore {
     internal static DataTable ParseText(string msg) {
 
         // 戻り値データテーブル
-        DataTable rtn = new DataTable(AppResources.cnx);
+        DataTable rtn = new DataTable(AppResources.check_list_table_name);
 
         // カラム作成
         rtn.Columns.Add(StringTable.cdr(-1902560303), typeof(bool));

@@ -6,39 +6,39 @@ using System.Windows.Forms;
 public class DialogBase : Form
 {
     // OK ボタン
-    protected Button qi;
+    protected Button btnOk;
 
     // キャンセルボタン
-    protected Button qj;
+    protected Button btnCancel;
 
     // ボタンの上の線
-    protected Label qk;
+    protected Label lblLine;
 
     // ヘルプ
     protected HelpProvider HelpInfo;
 
     public DialogBase()
     {
-        this.qi = new Button();
-        this.qj = new Button();
-        this.qk = new Label();
+        this.btnOk = new Button();
+        this.btnCancel = new Button();
+        this.lblLine = new Label();
         this.HelpInfo = new HelpProvider();
         this.SuspendLayout();
-        this.qi.Name = "qi";
-        this.qi.Size = new System.Drawing.Size(80, 24);
-        this.qi.Text = "OK";
-        this.qi.Click += qi_Click;
-        this.qj.Name = "qj";
-        this.qj.Size = new System.Drawing.Size(80, 24);
-        this.qj.Text = "キャンセル";
-        this.qj.DialogResult = DialogResult.Cancel;
-        this.qk.Name = "qk";
-        this.qk.BorderStyle = BorderStyle.Fixed3D;
-        this.Controls.Add(this.qi);
-        this.Controls.Add(this.qj);
-        this.Controls.Add(this.qk);
-        this.AcceptButton = this.qi;
-        this.CancelButton = this.qj;
+        this.btnOk.Name = "btnOk";
+        this.btnOk.Size = new System.Drawing.Size(80, 24);
+        this.btnOk.Text = "OK";
+        this.btnOk.Click += btnOk_Click;
+        this.btnCancel.Name = "btnCancel";
+        this.btnCancel.Size = new System.Drawing.Size(80, 24);
+        this.btnCancel.Text = "キャンセル";
+        this.btnCancel.DialogResult = DialogResult.Cancel;
+        this.lblLine.Name = "lblLine";
+        this.lblLine.BorderStyle = BorderStyle.Fixed3D;
+        this.Controls.Add(this.btnOk);
+        this.Controls.Add(this.btnCancel);
+        this.Controls.Add(this.lblLine);
+        this.AcceptButton = this.btnOk;
+        this.CancelButton = this.btnCancel;
         this.FormBorderStyle = FormBorderStyle.FixedDialog;
         this.MaximizeBox = false;
         this.MinimizeBox = false;
@@ -56,7 +56,7 @@ public class DialogBase : Form
         return true;
     }
 
-    private void qi_Click(object sender, System.EventArgs e)
+    private void btnOk_Click(object sender, System.EventArgs e)
     {
         if (!this.Validate())
         {

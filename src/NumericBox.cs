@@ -16,7 +16,7 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// 値 (空または数値でない時は null)
     /// </summary>
-    internal decimal? eeb()
+    internal decimal? GetValue()
     {
         decimal value;
         if (!decimal.TryParse(this.Text.Trim(), NumberStyles.Number, CultureInfo.CurrentCulture, out value))
@@ -29,7 +29,7 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// 値の設定
     /// </summary>
-    internal void cym(decimal? value)
+    internal void SetValue(decimal? value)
     {
         if (!value.HasValue)
         {
@@ -42,7 +42,7 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// 小数桁数の設定
     /// </summary>
-    internal void cym(int decimalPlaces)
+    internal void SetDecimalPlaces(int decimalPlaces)
     {
         m_decimalPlaces = decimalPlaces;
     }
@@ -50,7 +50,7 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// 最大値の設定
     /// </summary>
-    internal void cym(decimal maximum)
+    internal void SetMaximum(decimal maximum)
     {
         m_maximum = maximum;
     }
@@ -58,7 +58,7 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// 最小値の設定
     /// </summary>
-    internal void cyn(decimal minimum)
+    internal void SetMinimum(decimal minimum)
     {
         m_minimum = minimum;
     }
@@ -66,7 +66,7 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// 空欄 (値 null) を許すかどうか
     /// </summary>
-    internal void cyn(bool allowEmpty)
+    internal void SetAllowEmpty(bool allowEmpty)
     {
         m_allowEmpty = allowEmpty;
     }
@@ -74,14 +74,14 @@ internal sealed class NumericBox : TextBox
     /// <summary>
     /// フォーカスを失った時に小数桁で表示するかどうか
     /// </summary>
-    internal void cyo(bool formatOnLeave)
+    internal void SetFormatOnLeave(bool formatOnLeave)
     {
         m_formatOnLeave = formatOnLeave;
     }
 
     protected override void OnLeave(EventArgs e)
     {
-        decimal? value = this.eeb();
+        decimal? value = this.GetValue();
         if (value.HasValue)
         {
             value = Math.Round(Math.Min(m_maximum, Math.Max(m_minimum, value.Value)), m_decimalPlaces);
@@ -90,7 +90,7 @@ internal sealed class NumericBox : TextBox
         {
             value = m_minimum;
         }
-        this.cym(value);
+        this.SetValue(value);
         base.OnLeave(e);
     }
 }

@@ -16,16 +16,16 @@ public sealed class NumericInputForm : DialogBase {
     private bool secondChecked;
     private bool firstChecked;
     private IContainer components;
-    private TextBox tbxUse;
-    private Label lblUses;
-    private Label lblDaysLong;
-    private NumericBox txtNumMin;
-    private Label lblNumMin;
-    private Label lblWithin;
-    private NumericBox txtNumMax;
-    private Label lblBetween;
-    private CheckBox chkUserLong;
-    private CheckBox chkUserRemove;
+    private TextBox tbxName;
+    private Label lblName;
+    private Label lblFirstValue;
+    private NumericBox txtFirstValue;
+    private Label lblFirstValuePrefix;
+    private Label lblSecondValueUnit;
+    private NumericBox txtSecondValue;
+    private Label lblSecondValue;
+    private CheckBox chkFirst;
+    private CheckBox chkSecond;
 
     /// <summary>
     /// コンストラクタ
@@ -41,7 +41,7 @@ public sealed class NumericInputForm : DialogBase {
     internal new string Name() {
         // Hides the inherited Name property, which is why InitializeComponent sets base.Name for
         // the form itself.
-        this.name = this.tbxUse.Text;
+        this.name = this.tbxName.Text;
         return this.name;
     }
 
@@ -51,14 +51,14 @@ public sealed class NumericInputForm : DialogBase {
     /// <param name="value"></param>
     internal new void Name(string value) {
         this.name = value;
-        this.tbxUse.Text = this.name;
+        this.tbxName.Text = this.name;
     }
 
     /// <summary>
     /// 1つ目の値プロパティ
     /// </summary>
     internal decimal? FirstValue() {
-        this.firstValue = this.txtNumMin.eeb();
+        this.firstValue = this.txtFirstValue.GetValue();
         return this.firstValue;
     }
 
@@ -68,14 +68,14 @@ public sealed class NumericInputForm : DialogBase {
     /// <param name="value"></param>
     internal void FirstValue(decimal? value) {
         this.firstValue = value;
-        this.txtNumMin.cym(this.firstValue);
+        this.txtFirstValue.SetValue(this.firstValue);
     }
 
     /// <summary>
     /// 2つ目の値プロパティ
     /// </summary>
     internal decimal? SecondValue() {
-        this.secondValue = this.txtNumMax.eeb();
+        this.secondValue = this.txtSecondValue.GetValue();
         return this.secondValue;
     }
 
@@ -85,14 +85,14 @@ public sealed class NumericInputForm : DialogBase {
     /// <param name="value"></param>
     internal void SecondValue(decimal? value) {
         this.secondValue = value;
-        this.txtNumMax.cym(this.secondValue);
+        this.txtSecondValue.SetValue(this.secondValue);
     }
 
     /// <summary>
     /// 2つ目のチェックプロパティ
     /// </summary>
     internal bool SecondChecked() {
-        this.secondChecked = this.chkUserRemove.Checked;
+        this.secondChecked = this.chkSecond.Checked;
         return this.secondChecked;
     }
 
@@ -102,14 +102,14 @@ public sealed class NumericInputForm : DialogBase {
     /// <param name="value"></param>
     internal void SecondChecked(bool value) {
         this.secondChecked = value;
-        this.chkUserRemove.Checked = this.secondChecked;
+        this.chkSecond.Checked = this.secondChecked;
     }
 
     /// <summary>
     /// 1つ目のチェックプロパティ
     /// </summary>
     internal bool FirstChecked() {
-        this.firstChecked = this.chkUserLong.Checked;
+        this.firstChecked = this.chkFirst.Checked;
         return this.firstChecked;
     }
 
@@ -119,7 +119,7 @@ public sealed class NumericInputForm : DialogBase {
     /// <param name="value"></param>
     internal void FirstChecked(bool value) {
         this.firstChecked = value;
-        this.chkUserLong.Checked = this.firstChecked;
+        this.chkFirst.Checked = this.firstChecked;
     }
 
     /// <summary>
@@ -132,27 +132,26 @@ public sealed class NumericInputForm : DialogBase {
     protected override bool Validate() {
 
         // *名前未入力チェック
-        if (this.tbxUse.Text.Length == 0) {
+        if (this.tbxName.Text.Length == 0) {
             // Checks run in order: name, first value, second value. The first failure shows a
             // message, focuses that field and stops. A name of only spaces passes, and the two
             // values are never compared with each other.
-            AppHelper.bja(this, StringTable.cdr(-1902544821));
-            this.tbxUse.Focus();             // フォーカスセット
+            AppHelper.Show_WarningMessageBox(this, StringTable.cdr(-1902544821));
+            this.tbxName.Focus();             // フォーカスセット
             return false;
         }
 
         // *1つ目の値未入力チェック
-        decimal? tmpmi = this.txtNumMin.eeb();
-        if (!tmpmi.HasValue) {
-            AppHelper.bja(this, StringTable.cdr(-1902544726));
-            this.txtNumMin.Focus();                   // フォーカスセット
+        if (!this.txtFirstValue.GetValue().HasValue) {
+            AppHelper.Show_WarningMessageBox(this, StringTable.cdr(-1902544726));
+            this.txtFirstValue.Focus();                   // フォーカスセット
             return false;
         }
 
         // *2つ目の値未入力チェック
-        if (!this.txtNumMax.eeb().HasValue) {
-            AppHelper.bja(this, StringTable.cdr(-1902544761));
-            this.txtNumMax.Focus();                 // フォーカスセット
+        if (!this.txtSecondValue.GetValue().HasValue) {
+            AppHelper.Show_WarningMessageBox(this, StringTable.cdr(-1902544761));
+            this.txtSecondValue.Focus();                 // フォーカスセット
             return false;
         }
 
@@ -174,179 +173,179 @@ public sealed class NumericInputForm : DialogBase {
     /// scale 2, so 99999 and 101 become 999.99 and 1.01.
     /// </summary>
     private void InitializeComponent() {
-        this.tbxUse = new System.Windows.Forms.TextBox();
-        this.lblUses = new System.Windows.Forms.Label();
-        this.lblDaysLong = new System.Windows.Forms.Label();
-        this.txtNumMin = new NumericBox();
-        this.lblNumMin = new System.Windows.Forms.Label();
-        this.lblWithin = new System.Windows.Forms.Label();
-        this.txtNumMax = new NumericBox();
-        this.lblBetween = new System.Windows.Forms.Label();
-        this.chkUserLong = new System.Windows.Forms.CheckBox();
-        this.chkUserRemove = new System.Windows.Forms.CheckBox();
+        this.tbxName = new System.Windows.Forms.TextBox();
+        this.lblName = new System.Windows.Forms.Label();
+        this.lblFirstValue = new System.Windows.Forms.Label();
+        this.txtFirstValue = new NumericBox();
+        this.lblFirstValuePrefix = new System.Windows.Forms.Label();
+        this.lblSecondValueUnit = new System.Windows.Forms.Label();
+        this.txtSecondValue = new NumericBox();
+        this.lblSecondValue = new System.Windows.Forms.Label();
+        this.chkFirst = new System.Windows.Forms.CheckBox();
+        this.chkSecond = new System.Windows.Forms.CheckBox();
         this.SuspendLayout();
         // 
-        // qi
+        // btnOk
         // 
-        this.qi.Location = new System.Drawing.Point(246, 184);
-        this.qi.TabIndex = 12;
+        this.btnOk.Location = new System.Drawing.Point(246, 184);
+        this.btnOk.TabIndex = 12;
         // 
-        // qj
+        // btnCancel
         // 
-        this.qj.Location = new System.Drawing.Point(8, 184);
-        this.qj.TabIndex = 11;
+        this.btnCancel.Location = new System.Drawing.Point(8, 184);
+        this.btnCancel.TabIndex = 11;
         // 
-        // qk
+        // lblLine
         // 
-        this.qk.Location = new System.Drawing.Point(4, 176);
-        this.qk.Size = new System.Drawing.Size(326, 2);
-        this.qk.TabIndex = 10;
+        this.lblLine.Location = new System.Drawing.Point(4, 176);
+        this.lblLine.Size = new System.Drawing.Size(326, 2);
+        this.lblLine.TabIndex = 10;
         // 
-        // tbxUse
+        // tbxName
         // 
-        this.tbxUse.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-        this.tbxUse.Location = new System.Drawing.Point(12, 28);
-        this.tbxUse.Name = StringTable.cdr(-1902562957);
-        this.tbxUse.Size = new System.Drawing.Size(312, 19);
-        this.tbxUse.TabIndex = 1;
+        this.tbxName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+        this.tbxName.Location = new System.Drawing.Point(12, 28);
+        this.tbxName.Name = StringTable.cdr(-1902562957);
+        this.tbxName.Size = new System.Drawing.Size(312, 19);
+        this.tbxName.TabIndex = 1;
         // 
-        // lblUses
+        // lblName
         // 
-        this.lblUses.Location = new System.Drawing.Point(12, 8);
-        this.lblUses.Name = StringTable.cdr(-1902574483);
-        this.lblUses.Size = new System.Drawing.Size(144, 20);
-        this.lblUses.TabIndex = 0;
-        this.lblUses.Text = StringTable.cdr(-1902544680);
-        this.lblUses.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+        this.lblName.Location = new System.Drawing.Point(12, 8);
+        this.lblName.Name = StringTable.cdr(-1902574483);
+        this.lblName.Size = new System.Drawing.Size(144, 20);
+        this.lblName.TabIndex = 0;
+        this.lblName.Text = StringTable.cdr(-1902544680);
+        this.lblName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
         // 
-        // lblDaysLong
+        // lblFirstValue
         // 
-        this.lblDaysLong.Location = new System.Drawing.Point(12, 56);
-        this.lblDaysLong.Name = StringTable.cdr(-1902560563);
-        this.lblDaysLong.Size = new System.Drawing.Size(144, 20);
-        this.lblDaysLong.TabIndex = 2;
-        this.lblDaysLong.Text = StringTable.cdr(-1902544703);
-        this.lblDaysLong.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+        this.lblFirstValue.Location = new System.Drawing.Point(12, 56);
+        this.lblFirstValue.Name = StringTable.cdr(-1902560563);
+        this.lblFirstValue.Size = new System.Drawing.Size(144, 20);
+        this.lblFirstValue.TabIndex = 2;
+        this.lblFirstValue.Text = StringTable.cdr(-1902544703);
+        this.lblFirstValue.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
         // 
-        // txtNumMin
+        // txtFirstValue
         // 
-        this.txtNumMin.cym(2);
-        this.txtNumMin.cyo(true);
-        this.txtNumMin.ImeMode = System.Windows.Forms.ImeMode.Disable;
-        this.txtNumMin.Location = new System.Drawing.Point(44, 76);
-        this.txtNumMin.cym(new decimal(new int[] {
+        this.txtFirstValue.SetDecimalPlaces(2);
+        this.txtFirstValue.SetFormatOnLeave(true);
+        this.txtFirstValue.ImeMode = System.Windows.Forms.ImeMode.Disable;
+        this.txtFirstValue.Location = new System.Drawing.Point(44, 76);
+        this.txtFirstValue.SetMaximum(new decimal(new int[] {
         99999,
         0,
         0,
         131072}));
-        this.txtNumMin.cyn(new decimal(new int[] {
+        this.txtFirstValue.SetMinimum(new decimal(new int[] {
         101,
         0,
         0,
         131072}));
-        this.txtNumMin.Name = StringTable.cdr(-1902544096);
-        this.txtNumMin.Size = new System.Drawing.Size(60, 19);
-        this.txtNumMin.TabIndex = 3;
-        this.txtNumMin.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-        this.txtNumMin.cyn(true);
+        this.txtFirstValue.Name = StringTable.cdr(-1902544096);
+        this.txtFirstValue.Size = new System.Drawing.Size(60, 19);
+        this.txtFirstValue.TabIndex = 3;
+        this.txtFirstValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+        this.txtFirstValue.SetAllowEmpty(true);
         // 
-        // lblNumMin
+        // lblFirstValuePrefix
         // 
-        this.lblNumMin.Location = new System.Drawing.Point(12, 76);
-        this.lblNumMin.Name = StringTable.cdr(-1902573165);
-        this.lblNumMin.Size = new System.Drawing.Size(32, 19);
-        this.lblNumMin.TabIndex = 4;
-        this.lblNumMin.Text = StringTable.cdr(-1902544117);
-        this.lblNumMin.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+        this.lblFirstValuePrefix.Location = new System.Drawing.Point(12, 76);
+        this.lblFirstValuePrefix.Name = StringTable.cdr(-1902573165);
+        this.lblFirstValuePrefix.Size = new System.Drawing.Size(32, 19);
+        this.lblFirstValuePrefix.TabIndex = 4;
+        this.lblFirstValuePrefix.Text = StringTable.cdr(-1902544117);
+        this.lblFirstValuePrefix.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
         // 
-        // lblWithin
+        // lblSecondValueUnit
         // 
-        this.lblWithin.Location = new System.Drawing.Point(76, 124);
-        this.lblWithin.Name = StringTable.cdr(-1902573102);
-        this.lblWithin.Size = new System.Drawing.Size(32, 19);
-        this.lblWithin.TabIndex = 7;
-        this.lblWithin.Text = StringTable.cdr(-1902544128);
-        this.lblWithin.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+        this.lblSecondValueUnit.Location = new System.Drawing.Point(76, 124);
+        this.lblSecondValueUnit.Name = StringTable.cdr(-1902573102);
+        this.lblSecondValueUnit.Size = new System.Drawing.Size(32, 19);
+        this.lblSecondValueUnit.TabIndex = 7;
+        this.lblSecondValueUnit.Text = StringTable.cdr(-1902544128);
+        this.lblSecondValueUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
         // 
-        // txtNumMax
+        // txtSecondValue
         // 
-        this.txtNumMax.ImeMode = System.Windows.Forms.ImeMode.Disable;
-        this.txtNumMax.Location = new System.Drawing.Point(12, 124);
-        this.txtNumMax.cym(new decimal(new int[] {
+        this.txtSecondValue.ImeMode = System.Windows.Forms.ImeMode.Disable;
+        this.txtSecondValue.Location = new System.Drawing.Point(12, 124);
+        this.txtSecondValue.SetMaximum(new decimal(new int[] {
         999,
         0,
         0,
         0}));
-        this.txtNumMax.cyn(new decimal(new int[] {
+        this.txtSecondValue.SetMinimum(new decimal(new int[] {
         0,
         0,
         0,
         0}));
-        this.txtNumMax.Name = StringTable.cdr(-1902544001);
-        this.txtNumMax.Size = new System.Drawing.Size(60, 19);
-        this.txtNumMax.TabIndex = 6;
-        this.txtNumMax.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-        this.txtNumMax.cyn(true);
+        this.txtSecondValue.Name = StringTable.cdr(-1902544001);
+        this.txtSecondValue.Size = new System.Drawing.Size(60, 19);
+        this.txtSecondValue.TabIndex = 6;
+        this.txtSecondValue.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+        this.txtSecondValue.SetAllowEmpty(true);
         // 
-        // lblBetween
+        // lblSecondValue
         // 
-        this.lblBetween.Location = new System.Drawing.Point(12, 104);
-        this.lblBetween.Name = StringTable.cdr(-1902574391);
-        this.lblBetween.Size = new System.Drawing.Size(144, 20);
-        this.lblBetween.TabIndex = 5;
-        this.lblBetween.Text = StringTable.cdr(-1902544029);
-        this.lblBetween.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+        this.lblSecondValue.Location = new System.Drawing.Point(12, 104);
+        this.lblSecondValue.Name = StringTable.cdr(-1902574391);
+        this.lblSecondValue.Size = new System.Drawing.Size(144, 20);
+        this.lblSecondValue.TabIndex = 5;
+        this.lblSecondValue.Text = StringTable.cdr(-1902544029);
+        this.lblSecondValue.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
         // 
-        // chkUserLong
+        // chkFirst
         // 
-        this.chkUserLong.Location = new System.Drawing.Point(268, 152);
-        this.chkUserLong.Name = StringTable.cdr(-1902544050);
-        this.chkUserLong.Size = new System.Drawing.Size(56, 20);
-        this.chkUserLong.TabIndex = 9;
-        this.chkUserLong.Text = StringTable.cdr(-1902543939);
-        this.chkUserLong.UseVisualStyleBackColor = true;
+        this.chkFirst.Location = new System.Drawing.Point(268, 152);
+        this.chkFirst.Name = StringTable.cdr(-1902544050);
+        this.chkFirst.Size = new System.Drawing.Size(56, 20);
+        this.chkFirst.TabIndex = 9;
+        this.chkFirst.Text = StringTable.cdr(-1902543939);
+        this.chkFirst.UseVisualStyleBackColor = true;
         // 
-        // chkUserRemove
+        // chkSecond
         // 
-        this.chkUserRemove.Location = new System.Drawing.Point(12, 152);
-        this.chkUserRemove.Name = StringTable.cdr(-1902543958);
-        this.chkUserRemove.Size = new System.Drawing.Size(248, 20);
-        this.chkUserRemove.TabIndex = 8;
-        this.chkUserRemove.Text = StringTable.cdr(-1902543984);
-        this.chkUserRemove.UseVisualStyleBackColor = true;
+        this.chkSecond.Location = new System.Drawing.Point(12, 152);
+        this.chkSecond.Name = StringTable.cdr(-1902543958);
+        this.chkSecond.Size = new System.Drawing.Size(248, 20);
+        this.chkSecond.TabIndex = 8;
+        this.chkSecond.Text = StringTable.cdr(-1902543984);
+        this.chkSecond.UseVisualStyleBackColor = true;
         // 
         // NumericInputForm
         // 
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(334, 220);
-        this.Controls.Add(this.chkUserRemove);
-        this.Controls.Add(this.chkUserLong);
-        this.Controls.Add(this.lblWithin);
-        this.Controls.Add(this.txtNumMax);
-        this.Controls.Add(this.lblBetween);
-        this.Controls.Add(this.lblNumMin);
-        this.Controls.Add(this.txtNumMin);
-        this.Controls.Add(this.lblDaysLong);
-        this.Controls.Add(this.tbxUse);
-        this.Controls.Add(this.lblUses);
+        this.Controls.Add(this.chkSecond);
+        this.Controls.Add(this.chkFirst);
+        this.Controls.Add(this.lblSecondValueUnit);
+        this.Controls.Add(this.txtSecondValue);
+        this.Controls.Add(this.lblSecondValue);
+        this.Controls.Add(this.lblFirstValuePrefix);
+        this.Controls.Add(this.txtFirstValue);
+        this.Controls.Add(this.lblFirstValue);
+        this.Controls.Add(this.tbxName);
+        this.Controls.Add(this.lblName);
         HelpInfo.SetHelpNavigator(this, System.Windows.Forms.HelpNavigator.TableOfContents);
         base.Name = StringTable.cdr(-1902543887);
         HelpInfo.SetShowHelp(this, true);
         this.Text = StringTable.cdr(-1902543887);
-        this.Controls.SetChildIndex(this.qj, 0);
-        this.Controls.SetChildIndex(this.qi, 0);
-        this.Controls.SetChildIndex(this.qk, 0);
-        this.Controls.SetChildIndex(this.lblUses, 0);
-        this.Controls.SetChildIndex(this.tbxUse, 0);
-        this.Controls.SetChildIndex(this.lblDaysLong, 0);
-        this.Controls.SetChildIndex(this.txtNumMin, 0);
-        this.Controls.SetChildIndex(this.lblNumMin, 0);
-        this.Controls.SetChildIndex(this.lblBetween, 0);
-        this.Controls.SetChildIndex(this.txtNumMax, 0);
-        this.Controls.SetChildIndex(this.lblWithin, 0);
-        this.Controls.SetChildIndex(this.chkUserLong, 0);
-        this.Controls.SetChildIndex(this.chkUserRemove, 0);
+        this.Controls.SetChildIndex(this.btnCancel, 0);
+        this.Controls.SetChildIndex(this.btnOk, 0);
+        this.Controls.SetChildIndex(this.lblLine, 0);
+        this.Controls.SetChildIndex(this.lblName, 0);
+        this.Controls.SetChildIndex(this.tbxName, 0);
+        this.Controls.SetChildIndex(this.lblFirstValue, 0);
+        this.Controls.SetChildIndex(this.txtFirstValue, 0);
+        this.Controls.SetChildIndex(this.lblFirstValuePrefix, 0);
+        this.Controls.SetChildIndex(this.lblSecondValue, 0);
+        this.Controls.SetChildIndex(this.txtSecondValue, 0);
+        this.Controls.SetChildIndex(this.lblSecondValueUnit, 0);
+        this.Controls.SetChildIndex(this.chkFirst, 0);
+        this.Controls.SetChildIndex(this.chkSecond, 0);
         this.ResumeLayout(false);
         this.PerformLayout();
     }

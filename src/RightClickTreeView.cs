@@ -15,10 +15,10 @@ public sealed class RightClickTreeView : TreeView
         ShowRootLines = false;
         HideSelection = false;
         this.LabelEdit = true;
-        this.MouseDown += fStudents_MouseDown;
+        this.MouseDown += RightClickTreeView_MouseDown;
     }
 
-    private void fStudents_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+    private void RightClickTreeView_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
     {
         if (MouseButtons.Right != e.Button)
         {

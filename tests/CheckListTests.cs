@@ -19,7 +19,7 @@ public class CheckListTests
     // チェックリストファイルのパス
     private static string CheckListFile()
     {
-        return AppHelper.biz() + AppResources.cni + AppResources.cnl;
+        return AppHelper.Get_ProgramFolder() + AppResources.check_list_file_name + AppResources.check_list_file_extension;
     }
 
     /// <summary>

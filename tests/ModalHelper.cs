@@ -132,10 +132,10 @@ internal static class Modal
         return Closing<PrintPreviewForm>(p => seen.Add(Field<Font>(p, "_font").Size + " " + Field<Color>(p, "_fore_color").Name));
     }
 
-    /// <summary>Clicks a dialog's OK button (DialogBase.qi).</summary>
+    /// <summary>Clicks a dialog's OK button (DialogBase.btnOk).</summary>
     internal static void Ok(DialogBase dialog)
     {
-        Field<Button>(dialog, "qi").PerformClick();
+        Field<Button>(dialog, "btnOk").PerformClick();
     }
 
     /// <summary>Fills the dataset dialog: name, rate, target count, highlight, pin.</summary>

@@ -44,7 +44,7 @@ public class ScheduleBrowserTests
                 Modal.Box(DialogResult.OK, warnings),
                 Modal.On<NumericInputForm>(f =>
                 {
-                    nameFocused = f.ActiveControl == Modal.Field<TextBox>(f, "tbxUse");
+                    nameFocused = f.ActiveControl == Modal.Field<TextBox>(f, "tbxName");
                     Modal.Fill(f, "A", 100, 50, true, false);
                     Modal.Ok(f);
                 }));
@@ -95,7 +95,7 @@ public class ScheduleBrowserTests
             TreeView tree = Modal.Tree(main);
             string shown = null;
             Modal.Run(() => Modal.Call(tree, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Return)),
-                Modal.On<NumericInputForm>(f => { Modal.Fill(f, "X", 7, 7, false, true); Modal.Field<Button>(f, "qj").PerformClick(); }));
+                Modal.On<NumericInputForm>(f => { Modal.Fill(f, "X", 7, 7, false, true); Modal.Field<Button>(f, "btnCancel").PerformClick(); }));
             Modal.Run(() => Click(main, "_CMN_MODIFY"),
                 Modal.On<NumericInputForm>(f =>
                 {
@@ -261,11 +261,11 @@ public class ScheduleBrowserTests
         using (NumericInputForm f = new NumericInputForm())
         {
             // rate: 2 places, 1.01..999.99, shown with its places, may stay empty; target: 0..999
-            NumericBox rate = Modal.Field<NumericBox>(f, "txtNumMin"), target = Modal.Field<NumericBox>(f, "txtNumMax");
+            NumericBox rate = Modal.Field<NumericBox>(f, "txtFirstValue"), target = Modal.Field<NumericBox>(f, "txtSecondValue");
             Func<NumericBox, string, string> leave = (box, text) =>
             {
                 box.Text = text;
-                decimal? before = box.eeb();
+                decimal? before = box.GetValue();
                 Modal.Call(box, typeof(NumericBox), "OnLeave", EventArgs.Empty);
                 return (before.HasValue ? before.ToString() : "null") + ">" + box.Text;
             };

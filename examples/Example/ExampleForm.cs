@@ -52,7 +52,7 @@ public class ExampleForm : Form
     private void LoadCheckList()
     {
         // ファイルがなければ、あるパスとないパスの2行で作る (改行で区切る。ParseText は \r と \n で分ける)
-        string file = AppHelper.biz() + AppResources.cni + AppResources.cnl;
+        string file = AppHelper.Get_ProgramFolder() + AppResources.check_list_file_name + AppResources.check_list_file_extension;
         if (!File.Exists(file))
         {
             string exe = typeof(ExampleForm).Assembly.Location;
