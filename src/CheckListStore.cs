@@ -47,8 +47,8 @@ internal sealed class CheckListStore {
     /// <summary>
     /// 保存処理
     /// </summary>
-    /// <param name="inf">更新データ</param>
-    internal static DataTable SaveAndReload(DataTable inf) {
+    /// <param name="table">更新データ</param>
+    internal static DataTable SaveAndReload(DataTable table) {
 
         // Writes the text and then rebuilds the table from that same text, so the result holds
         // only what ToText kept. Flagged rows are dropped, every flag comes back false, and
@@ -56,16 +56,16 @@ internal sealed class CheckListStore {
         // was.
         try {
             // ファイルへ保存する文字列
-            string ifinf = ToText(inf);
+            string text = ToText(table);
 
             // ファイルパス
             string wkfile = AppHelper.Get_ProgramFolder() + AppResources.check_list_file_name + AppResources.check_list_file_extension;
 
             // ファイル出力
-            File.WriteAllText(wkfile, ifinf);
+            File.WriteAllText(wkfile, text);
 
             // テーブル作成
-            DataTable results = ParseText(ifinf);
+            DataTable results = ParseText(text);
 
             // 戻り値
             return results;
@@ -81,24 +81,24 @@ internal sealed class CheckListStore {
     /// <summary>
     /// 項目追加処理
     /// </summary>
-    /// <param name="inf">データテーブル</param>
-    /// <param name="msg">追加する項目</param>
+    /// <param name="table">データテーブル</param>
+    /// <param name="path">追加する項目</param>
     /// <returns>データテーブル</returns>
-    internal static DataTable WithItemAdded(DataTable inf, string msg) {
+    internal static DataTable WithItemAdded(DataTable table, string path) {
 
         // 変数
-        DataTable rtn = inf.Copy();
+        DataTable rtn = table.Copy();
 
         // *対象ファイル名未指定
-        if (msg == null) { return rtn; }
+        if (path == null) { return rtn; }
         // *ファイル名長さ(文字列長さ)が0の時
-        if (msg.Trim().Length == 0) { return rtn; }
+        if (path.Trim().Length == 0) { return rtn; }
 
         // 条件式
-        string where = StringTable.cdr(-1902560731) + msg.Replace("'", "''") + StringTable.cdr(-1902560748);
+        string where = StringTable.cdr(-1902560731) + path.Replace("'", "''") + StringTable.cdr(-1902560748);
 
         // 対象行取得
-        DataRow[] hitrows = inf.Select(where);
+        DataRow[] hitrows = table.Select(where);
 
         // *対象データなし時
         if (hitrows.Length < 1) {
@@ -107,7 +107,7 @@ internal sealed class CheckListStore {
             // フラグ
             wkrw[StringTable.cdr(-1902560303)] = false;
             // ファイル名
-            wkrw[StringTable.cdr(-1902560308)] = msg;
+            wkrw[StringTable.cdr(-1902560308)] = path;
             // 存在確認
             wkrw[StringTable.cdr(-1902560707)] = true;
 
@@ -123,7 +123,7 @@ internal sealed class CheckListStore {
     /// テキスト解析処理
     /// </summary>
     /// <returns>テーブル</returns>
-    internal static DataTable ParseText(string msg) {
+    internal static DataTable ParseText(string text) {
 
         // 戻り値データテーブル
         DataTable rtn = new DataTable(AppResources.check_list_table_name);
@@ -136,7 +136,7 @@ internal sealed class CheckListStore {
         rtn.Columns.Add(StringTable.cdr(-1902560707), typeof(bool));
 
         // 空白を取る
-        string wkinf = msg.Trim();
+        string wkinf = text.Trim();
 
         // 区切り文字列を置き換える
         wkinf = wkinf.Replace(StringTable.cdr(-1902570235), StringTable.cdr(-1902544794));
@@ -188,12 +188,12 @@ internal sealed class CheckListStore {
     /// <summary>
     /// テキスト変換処理
     /// </summary>
-    /// <param name="inf">データテーブル</param>
+    /// <param name="table">データテーブル</param>
     /// <returns>保存用の文字列</returns>
-    internal static string ToText(DataTable inf) {
+    internal static string ToText(DataTable table) {
 
         // 文字列(区切り文字列で連結)
-        StringBuilder diritm = new StringBuilder();
+        StringBuilder text = new StringBuilder();
 
         // 内部変数
 
@@ -203,12 +203,12 @@ internal sealed class CheckListStore {
         // skips the empty piece this leaves.
         DataRow wkrow;
         bool wkverflg;
-        string wkdir, line;
+        string wkdir, separator;
 
         // *全行処理
-        for (i = 0; i < inf.Rows.Count; i++) {
+        for (i = 0; i < table.Rows.Count; i++) {
             // 行
-            wkrow = inf.Rows[i];
+            wkrow = table.Rows[i];
             // フラグチェック
             wkverflg = Convert.ToBoolean(wkrow[StringTable.cdr(-1902560303)]);
             // *フラグがオフの時
@@ -216,19 +216,18 @@ internal sealed class CheckListStore {
                 // ファイル名
                 wkdir = wkrow[StringTable.cdr(-1902560308)].ToString();
                 // 区切り
-                line = StringTable.cdr(-1902570235);
+                separator = StringTable.cdr(-1902570235);
                 // *最終行の時区切りを削除
-                if ((inf.Rows.Count - 1) == i) {
+                if ((table.Rows.Count - 1) == i) {
                     // 空白にする
-                    line = string.Empty;
+                    separator = string.Empty;
                 }
                 // 追加
-                diritm.Append(wkdir + line);
+                text.Append(wkdir + separator);
             }
         }
 
         // 戻り値
-        string rtn = diritm.ToString();
-        return rtn;
+        return text.ToString();
     }
 }
