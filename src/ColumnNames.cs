@@ -15,13 +15,13 @@ internal static class ColumnNames
     internal const string display_index = "display_index";
 
     // 出現率の分母 (1/N の N)
-    internal const string expected_average_temperature = "expected_average_temperature";
+    internal const string rate = "rate";
 
     // 目標回数
-    internal const string expected_temperature_standard_deviation = "expected_temperature_standard_deviation";
+    internal const string target_count = "target_count";
 
     // 目標回数以降を赤で表示するかどうか
-    internal const string culc_humidity_flag = "culc_humidity_flag";
+    internal const string highlight_flag = "highlight_flag";
 
     // 付箋の有無
     internal const string auxiliary_info_flag = "auxiliary_info_flag";
@@ -33,5 +33,5 @@ internal static class ColumnNames
     internal static readonly string cMachine = Environment.MachineName;
 
     // 一覧の各回数の列に表示する確率表の列 (残り確率の表示文字列)
-    internal const string LaneLight = "probability_uniformity_lower_10";
+    internal const string remain_text = "remain_text";
 }

@@ -9,14 +9,14 @@ using System.Collections;
 using Microsoft.VisualBasic;
 
 /// <summary>
-/// Lists rows for one machine, with one column per lane step. Checked rows can be copied, saved as
-/// Shift-JIS text or print-previewed.
+/// Lists rows for one machine, with one column per step of the interval. Checked rows can be
+/// copied, saved as Shift-JIS text or print-previewed.
 /// </summary>
 public sealed class ListExportForm : HideOnCloseForm
 {
     private DataTable dt;
-    private int piecesPerLane;
-    private int lanes;
+    private int interval;
+    private int totalSteps;
 
     private System.ComponentModel.IContainer components;
     private CheckableListView listView;
@@ -67,7 +67,7 @@ public sealed class ListExportForm : HideOnCloseForm
         toolPrint.Click += toolPrint_Click;
         toolPageSetup.Click += toolPageSetup_Click;
         toolRefresh.Click += toolRefresh_Click;
-        this.Load += fSales_Load;
+        this.Load += ListExportForm_Load;
     }
 
     internal DataTable GetDataTable()
@@ -81,34 +81,32 @@ public sealed class ListExportForm : HideOnCloseForm
     }
 
     /// <summary>
-    /// Interval is stored as piecesPerLane. It must be non-zero before ReloadData, and a change
-    /// only shows after ReloadData.
+    /// The interval must be non-zero before ReloadData, and a change only shows after ReloadData.
     /// </summary>
     internal int GetInterval()
     {
-        return piecesPerLane;
+        return interval;
     }
 
     internal void SetInterval(int value)
     {
-        piecesPerLane = value;
+        interval = value;
     }
 
     /// <summary>
-    /// Total steps is stored as lanes, the number of step positions scanned when the lane columns
-    /// are built.
+    /// Total steps is the number of step positions scanned when the step columns are built.
     /// </summary>
     internal int GetTotalSteps()
     {
-        return lanes;
+        return totalSteps;
     }
 
     internal void SetTotalSteps(int value)
     {
-        lanes = value;
+        totalSteps = value;
     }
 
-    private void fSales_Load(object sender, System.EventArgs e)
+    private void ListExportForm_Load(object sender, System.EventArgs e)
     {
         // Skipped in the designer, where the image list may not be loaded.
         if (this.DesignMode)
@@ -360,36 +358,36 @@ public sealed class ListExportForm : HideOnCloseForm
             // The first three columns are fixed. checkColorItems starts at index 3 and depends on
             // this order.
             listView.Columns.Add("PIECE/LIGHT");
-            ColumnHeader colTot = listView.Columns.Add("TOTAL PIECES");
-            ColumnHeader colWork = listView.Columns.Add("TOTAL MINUTES");
-            colTot.TextAlign = HorizontalAlignment.Right;
-            colWork.TextAlign = HorizontalAlignment.Right;
-            int i, l, mm;
-            ColumnHeader colLane;
-            for (i = 0; i <= lanes - 1; i++)
+            ColumnHeader colRate = listView.Columns.Add("TOTAL PIECES");
+            ColumnHeader colTarget = listView.Columns.Add("TOTAL MINUTES");
+            colRate.TextAlign = HorizontalAlignment.Right;
+            colTarget.TextAlign = HorizontalAlignment.Right;
+            int i, step, addColumn;
+            ColumnHeader colStep;
+            for (i = 0; i <= totalSteps - 1; i++)
             {
-                l = i + 1;
-                mm = 0;
-                // A column is added only for steps that are multiples of piecesPerLane. For
-                // example, lanes 12 and piecesPerLane 4 give columns 4, 8 and 12. A piecesPerLane
+                step = i + 1;
+                addColumn = 0;
+                // A column is added only for steps that are multiples of interval. For
+                // example, totalSteps 12 and interval 4 give columns 4, 8 and 12. An interval
                 // of 0 throws DivideByZeroException.
-                if ((l) % (piecesPerLane) == 0)
+                if ((step) % (interval) == 0)
                 {
-                    mm = 1;
+                    addColumn = 1;
                 }
-                if (1 == mm)
+                if (1 == addColumn)
                 {
-                    colLane = listView.Columns.Add(l + Strings.Space(1));
-                    colLane.TextAlign = HorizontalAlignment.Right;
+                    colStep = listView.Columns.Add(step + Strings.Space(1));
+                    colStep.TextAlign = HorizontalAlignment.Right;
                     // Tag holds the step number as an int. checkColorItems compares it with the
-                    // row total.
-                    colLane.Tag = l;
+                    // row's target count.
+                    colStep.Tag = step;
                 }
             }
-            string r6c00 = ColumnNames.Machine + " = '" + ColumnNames.cMachine + "'";
-            string r6c01 = ColumnNames.display_index;
+            string filter = ColumnNames.Machine + " = '" + ColumnNames.cMachine + "'";
+            string sort = ColumnNames.display_index;
             // Only rows for the current machine are listed, sorted by display order.
-            DataRow[] rows = dt.Select(r6c00, r6c01);
+            DataRow[] rows = dt.Select(filter, sort);
             GetProgressBar().Maximum = rows.Length;
             GetProgressBar().Value = 0;
             GetProgressBar().Visible = true;
@@ -400,37 +398,35 @@ public sealed class ListExportForm : HideOnCloseForm
                 if (GetProgressBar().Value < GetProgressBar().Maximum)
                     GetProgressBar().Value += 1;
                 DataRow row = rows[r];
-                string vPlcLightArg = Convert.ToString(row[ColumnNames.dataset_name]);
-                decimal vNum1Arg = 0m, vNum2Arg = 0m;
-                string m = Convert.ToString(row[ColumnNames.expected_average_temperature]);
-                string t = Convert.ToString(row[ColumnNames.expected_temperature_standard_deviation]);
+                string name = Convert.ToString(row[ColumnNames.dataset_name]);
+                decimal rate = 0m, target = 0m;
+                string rateText = Convert.ToString(row[ColumnNames.rate]);
+                string targetText = Convert.ToString(row[ColumnNames.target_count]);
                 // A value that fails to parse leaves 0 and is still listed.
-                decimal.TryParse(m, out vNum1Arg);
-                decimal.TryParse(t, out vNum2Arg);
-                DataTable dtLights = ScheduleBrowser.BuildScheduleTable(vNum1Arg, piecesPerLane, lanes);
-                string r4c10 = ScheduleBrowser.concatenateLaneLights(1);
-                string r4c11 = ScheduleBrowser.concatenateLaneLights(0);
-                DataRow[] rowsLight = dtLights.Select(r4c10, r4c11);
+                decimal.TryParse(rateText, out rate);
+                decimal.TryParse(targetText, out target);
+                DataTable schedule = ScheduleBrowser.BuildScheduleTable(rate, interval, totalSteps);
+                string scheduleFilter = ScheduleBrowser.scheduleSelectText(1);
+                string scheduleSort = ScheduleBrowser.scheduleSelectText(0);
+                DataRow[] scheduleRows = schedule.Select(scheduleFilter, scheduleSort);
                 ArrayList subitems = new ArrayList();
-                subitems.Add(vPlcLightArg);
-                subitems.Add(Strings.Space(1) + vNum1Arg.ToString(ScheduleBrowser.RateFormat));
-                subitems.Add((vNum2Arg.ToString(ScheduleBrowser.AmountFormat)) + Strings.Space(1));
+                subitems.Add(name);
+                subitems.Add(Strings.Space(1) + rate.ToString(ScheduleBrowser.RateFormat));
+                subitems.Add((target.ToString(ScheduleBrowser.AmountFormat)) + Strings.Space(1));
                 int c;
-                DataRow rowLight;
-                string txt;
-                for (c = 0; c <= rowsLight.Length - 1; c++)
+                DataRow scheduleRow;
+                for (c = 0; c <= scheduleRows.Length - 1; c++)
                 {
-                    rowLight = rowsLight[c];
-                    txt = rowLight[ColumnNames.LaneLight].ToString();
-                    subitems.Add(txt);
+                    scheduleRow = scheduleRows[c];
+                    subitems.Add(scheduleRow[ColumnNames.remain_text].ToString());
                 }
-                string[] subitems1 = (string[])subitems.ToArray(typeof(string));
-                ListViewItem item = listView.ListViewItem_Add(false, subitems1);
+                string[] texts = (string[])subitems.ToArray(typeof(string));
+                ListViewItem item = listView.ListViewItem_Add(false, texts);
                 // checkColorItems and the colour capture read the source DataRow back from Tag.
                 item.Tag = row;
             }
             checkColorItems();
-            setMaxHeight();
+            fitColumnWidths();
         }
         finally
         {
@@ -442,14 +438,14 @@ public sealed class ListExportForm : HideOnCloseForm
     }
 
     /// <summary>
-    /// From the first lane column whose step number exceeds the row total, that column and every
-    /// later one are coloured. Red means the highlight flag parses as true, and blue means otherwise.
-    /// For example, total 25 with steps 10, 20, 30, 40 colours 30 and 40.
+    /// From the first step column whose step number exceeds the row's target count, that column
+    /// and every later one are coloured. Red means the highlight flag parses as true, and blue means
+    /// otherwise. For example, target 25 with steps 10, 20, 30, 40 colours 30 and 40.
     /// </summary>
     private void checkColorItems()
     {
-        int colWork = 3;
-        int i = listView.Columns.Count;
+        int firstStepColumn = 3;
+        int columnCount = listView.Columns.Count;
         int r;
         for (r = 0; r <= listView.Items.Count - 1; r++)
         {
@@ -457,31 +453,31 @@ public sealed class ListExportForm : HideOnCloseForm
             // Without this, sub-item ForeColor is ignored and the item's own colour is drawn.
             lvi.UseItemStyleForSubItems = false;
             DataRow row = (DataRow)lvi.Tag;
-            int vNum1Arg = 0;
-            string vNum1Arg1 = row[ColumnNames.expected_temperature_standard_deviation].ToString();
-            // A total that is not a whole-number string leaves 0, so every lane column is
+            int target = 0;
+            string targetText = row[ColumnNames.target_count].ToString();
+            // A target that is not a whole-number string leaves 0, so every step column is
             // coloured.
-            int.TryParse(vNum1Arg1, out vNum1Arg);
-            bool col = false;
-            string vBoolArg = Convert.ToString(row[ColumnNames.culc_humidity_flag]);
-            bool.TryParse(vBoolArg, out col);
-            bool missing = false;
+            int.TryParse(targetText, out target);
+            bool highlight = false;
+            string highlightText = Convert.ToString(row[ColumnNames.highlight_flag]);
+            bool.TryParse(highlightText, out highlight);
+            bool pastTarget = false;
             int c;
-            for (c = colWork; c <= i - 1; c++)
+            for (c = firstStepColumn; c <= columnCount - 1; c++)
             {
-                if (!missing)
+                if (!pastTarget)
                 {
                     ColumnHeader column = listView.Columns[c];
                     if (column.Tag is object)
                     {
                         int count = Convert.ToInt32(column.Tag);
-                        if (vNum1Arg < count)
-                            missing = true;
+                        if (target < count)
+                            pastTarget = true;
                     }
                 }
-                if (missing)
+                if (pastTarget)
                 {
-                    if (col)
+                    if (highlight)
                     {
                         lvi.SubItems[c].ForeColor = Color.Red;
                     }
@@ -494,7 +490,7 @@ public sealed class ListExportForm : HideOnCloseForm
         }
     }
 
-    private void setMaxHeight()
+    private void fitColumnWidths()
     {
         // The blank column exists only while Set_AutoColumnWidth runs. Removing it keeps the column
         // count used for export and preview to the real columns.
@@ -619,56 +615,53 @@ public sealed class ListExportForm : HideOnCloseForm
         int rows = all ? listView.CheckedItems.Count : listView.Items.Count;
         var aligns = new ArrayList();
         int c;
-        ColumnAlignment x;
+        ColumnAlignment align;
         HorizontalAlignment hAlign;
-        ColumnAlignment[] aligns1;
+        ColumnAlignment[] alignments;
         // Builds one ColumnAlignment for each list column, in column order, for the print preview.
         for (c = 0; c <= cols - 1; c++)
         {
-            x = ColumnAlignment.Left;
+            align = ColumnAlignment.Left;
             hAlign = listView.Columns[c].TextAlign;
             switch (hAlign)
             {
-                case var @case when @case == HorizontalAlignment.Left:
+                case HorizontalAlignment.Left:
                     {
-                        x = ColumnAlignment.Left;
+                        align = ColumnAlignment.Left;
                         break;
                     }
 
-                case var case1 when case1 == HorizontalAlignment.Center:
+                case HorizontalAlignment.Center:
                     {
-                        x = ColumnAlignment.Center;
+                        align = ColumnAlignment.Center;
                         break;
                     }
 
-                case var case2 when case2 == HorizontalAlignment.Right:
+                case HorizontalAlignment.Right:
                     {
-                        x = ColumnAlignment.Right;
+                        align = ColumnAlignment.Right;
                         break;
                     }
             }
-            aligns.Add(x);
+            aligns.Add(align);
         }
-        aligns1 = (ColumnAlignment[])aligns.ToArray(typeof(ColumnAlignment));
+        alignments = (ColumnAlignment[])aligns.ToArray(typeof(ColumnAlignment));
 
         // listview adds extra row for header
         rows = rows + 1;
         var colors = new Color[rows, cols];
         int r;
-        ListViewItem itemlist;
-        int e;
-        Color col;
+        ListViewItem item;
         for (r = 1; r <= rows - 1; r++)
         {
-            itemlist = all ? listView.CheckedItems[r - 1] : listView.Items[r - 1];
-            // Every item needs a sub-item for every column, or SubItems[e] throws.
-            for (e = 0; e <= cols - 1; e++)
+            item = all ? listView.CheckedItems[r - 1] : listView.Items[r - 1];
+            // Every item needs a sub-item for every column, or SubItems[c] throws.
+            for (c = 0; c <= cols - 1; c++)
             {
-                col = itemlist.SubItems[e].ForeColor;
-                colors[r, e] = col;
+                colors[r, c] = item.SubItems[c].ForeColor;
             }
         }
-        preview(dt, aligns1, colors, font, fore);
+        preview(dt, alignments, colors, font, fore);
     }
 
     private void preview(DataTable dt, ColumnAlignment[] aligns, Color[,] colors, Font font, Color foreHeader)

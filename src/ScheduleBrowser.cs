@@ -43,17 +43,17 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   private System.Windows.Forms.Label _CaptionLabel1;
   private System.Windows.Forms.Label _CaptionLabel3;
   private System.Windows.Forms.Label _CaptionLabel2;
-  private System.Windows.Forms.TextBox _TargetTempSDTextBox;
-  private System.Windows.Forms.TextBox _TargetRelativeHumidityTextBox;
-  private System.Windows.Forms.TextBox _TargetTemperatureTextBox;
+  private System.Windows.Forms.TextBox _TenthCountTextBox;
+  private System.Windows.Forms.TextBox _HalfCountTextBox;
+  private System.Windows.Forms.TextBox _TargetRemainTextBox;
   private System.Windows.Forms.Label _UnitLabel3;
   private System.Windows.Forms.Label _UnitLabel2;
   private System.Windows.Forms.Label _UnitLabel1;
-  private System.Windows.Forms.Label _TitleHumidityLabel;
+  private System.Windows.Forms.Label _TitleCountLabel;
   private System.Windows.Forms.Label _TitleCountCaptionLabel;
-  private System.Windows.Forms.Label _TitleTempSDLabel;
+  private System.Windows.Forms.Label _TitleRateLabel;
   private System.Windows.Forms.Label _TitleRateCaptionLabel;
-  private System.Windows.Forms.Label _TitleTempDegreeLabel;
+  private System.Windows.Forms.Label _TitleNameLabel;
   private System.Windows.Forms.Label _TitleNameCaptionLabel;
   private System.Windows.Forms.ContextMenuStrip _MainTreeContextMenuStrip;
   private System.Windows.Forms.ToolStripMenuItem _CMN_ADD;
@@ -70,19 +70,19 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   private System.Windows.Forms.ToolStripMenuItem _CMN_ListFontChange;
   private HintToolTip ToolTips;
 
-  private int _left_panel_width;
-  private int _middle_panel_width;
+  private int _tree_width;
+  private int _list_width;
   private int _period;
   private int _step_count;
   private Color _chart_backcolor;
   private Color _chart_plotareacolor;
   private Color _chart_plotpointcolor;
   private DataTable _DataTable;
-  private string _Season;
+  private string _SelectedKey;
   private System.EventHandler _mainTreeview_after_select;
   private System.EventHandler _mainTreeview_after_deselect;
-  private bool _after_execute_sorting;
-  private bool _set_output_settings;
+  private bool _moving_node;
+  private bool _editable;
 
   #endregion
 
@@ -92,7 +92,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   public ScheduleBrowser() : base()
   {
     // 編集可能状態で開始
-    this._set_output_settings = true;
+    this._editable = true;
 
     // 初期化
     this.InitializeComponent();
@@ -131,47 +131,47 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     // One bold font object is shared by the panel and the three labels.
     System.Drawing.Font bfont = new System.Drawing.Font( defont.Name, defont.Size, System.Drawing.FontStyle.Bold );
     this._HeaderPanel.Font = bfont;
-    this._TitleTempDegreeLabel.Font = bfont;
-    this._TitleTempSDLabel.Font = bfont;
-    this._TitleHumidityLabel.Font = bfont;
+    this._TitleNameLabel.Font = bfont;
+    this._TitleRateLabel.Font = bfont;
+    this._TitleCountLabel.Font = bfont;
     // This is read after ForeColor was set to White above, so the three labels become white.
     // Moving it earlier would give them the designer colour.
     System.Drawing.Color wcolor = this._HeaderPanel.ForeColor;
-    this._TitleTempDegreeLabel.BackColor = System.Drawing.Color.Transparent;
-    this._TitleTempSDLabel.BackColor = System.Drawing.Color.Transparent;
-    this._TitleHumidityLabel.BackColor = System.Drawing.Color.Transparent;
-    this._TitleTempDegreeLabel.ForeColor = wcolor;
-    this._TitleTempSDLabel.ForeColor = wcolor;
-    this._TitleHumidityLabel.ForeColor = wcolor;
-    this._TitleTempDegreeLabel.TabStop = false;
-    this._TitleTempSDLabel.TabStop = false;
-    this._TitleHumidityLabel.TabStop = false;
+    this._TitleNameLabel.BackColor = System.Drawing.Color.Transparent;
+    this._TitleRateLabel.BackColor = System.Drawing.Color.Transparent;
+    this._TitleCountLabel.BackColor = System.Drawing.Color.Transparent;
+    this._TitleNameLabel.ForeColor = wcolor;
+    this._TitleRateLabel.ForeColor = wcolor;
+    this._TitleCountLabel.ForeColor = wcolor;
+    this._TitleNameLabel.TabStop = false;
+    this._TitleRateLabel.TabStop = false;
+    this._TitleCountLabel.TabStop = false;
 
     // データビュータイトルパネルのフォントや色を設定
     this._DataViewTitlePanel.BackColor = System.Drawing.SystemColors.Window;
     this._DataViewTitlePanel.ForeColor = System.Drawing.SystemColors.WindowText;
 
     // データビュータイトル用のテキストボックスの設定
-    this._TargetTemperatureTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-    this._TargetTempSDTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-    this._TargetRelativeHumidityTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+    this._TargetRemainTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+    this._TenthCountTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+    this._HalfCountTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
 
     // The read-only boxes take the title panel colours set just above. This makes them blend into
     // the panel instead of showing the read-only grey.
     Color tbackcolor = this._DataViewTitlePanel.BackColor;
     Color tforecolor = this._DataViewTitlePanel.ForeColor;
-    this._TargetTemperatureTextBox.ReadOnly = true;
-    this._TargetTempSDTextBox.ReadOnly = true;
-    this._TargetRelativeHumidityTextBox.ReadOnly = true;
-    this._TargetTemperatureTextBox.BackColor = tbackcolor;
-    this._TargetTempSDTextBox.BackColor = tbackcolor;
-    this._TargetRelativeHumidityTextBox.BackColor = tbackcolor;
-    this._TargetTemperatureTextBox.ForeColor = tforecolor;
-    this._TargetTempSDTextBox.ForeColor = tforecolor;
-    this._TargetRelativeHumidityTextBox.ForeColor = tforecolor;
-    this._TargetTemperatureTextBox.TabStop = false;
-    this._TargetTempSDTextBox.TabStop = false;
-    this._TargetRelativeHumidityTextBox.TabStop = false;
+    this._TargetRemainTextBox.ReadOnly = true;
+    this._TenthCountTextBox.ReadOnly = true;
+    this._HalfCountTextBox.ReadOnly = true;
+    this._TargetRemainTextBox.BackColor = tbackcolor;
+    this._TenthCountTextBox.BackColor = tbackcolor;
+    this._HalfCountTextBox.BackColor = tbackcolor;
+    this._TargetRemainTextBox.ForeColor = tforecolor;
+    this._TenthCountTextBox.ForeColor = tforecolor;
+    this._HalfCountTextBox.ForeColor = tforecolor;
+    this._TargetRemainTextBox.TabStop = false;
+    this._TenthCountTextBox.TabStop = false;
+    this._HalfCountTextBox.TabStop = false;
 
     // チャートの設定
     this._PlotChart.BackGradientStyle = System.Windows.Forms.DataVisualization.Charting.GradientStyle.TopBottom;
@@ -189,7 +189,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
     // データの初期化｡
     this._DataTable = null;
-    this._Season = null;
+    this._SelectedKey = null;
 
     // プロパティの初期化
     this.SetChartBackColor( AppResources.LayoutDefaults.chart_backcolor );
@@ -258,9 +258,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._UnitLabel3 = new System.Windows.Forms.Label();
     this._UnitLabel2 = new System.Windows.Forms.Label();
     this._UnitLabel1 = new System.Windows.Forms.Label();
-    this._TargetTempSDTextBox = new System.Windows.Forms.TextBox();
-    this._TargetRelativeHumidityTextBox = new System.Windows.Forms.TextBox();
-    this._TargetTemperatureTextBox = new System.Windows.Forms.TextBox();
+    this._TenthCountTextBox = new System.Windows.Forms.TextBox();
+    this._HalfCountTextBox = new System.Windows.Forms.TextBox();
+    this._TargetRemainTextBox = new System.Windows.Forms.TextBox();
     this._CaptionLabel3 = new System.Windows.Forms.Label();
     this._CaptionLabel2 = new System.Windows.Forms.Label();
     this._CaptionLabel1 = new System.Windows.Forms.Label();
@@ -280,10 +280,10 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._CMN_MoveDown = new System.Windows.Forms.ToolStripMenuItem();
     this._HeaderPanel = new System.Windows.Forms.Panel();
     this._TitleCountCaptionLabel = new System.Windows.Forms.Label();
-    this._TitleTempSDLabel = new System.Windows.Forms.Label();
+    this._TitleRateLabel = new System.Windows.Forms.Label();
     this._TitleRateCaptionLabel = new System.Windows.Forms.Label();
-    this._TitleTempDegreeLabel = new System.Windows.Forms.Label();
-    this._TitleHumidityLabel = new System.Windows.Forms.Label();
+    this._TitleNameLabel = new System.Windows.Forms.Label();
+    this._TitleCountLabel = new System.Windows.Forms.Label();
     this._TitleNameCaptionLabel = new System.Windows.Forms.Label();
     this._ListContextMenuStrip = new System.Windows.Forms.ContextMenuStrip( this.components );
     this._CMN_ListCopy = new System.Windows.Forms.ToolStripMenuItem();
@@ -354,9 +354,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._DataViewTitlePanel.Controls.Add( this._UnitLabel3 );
     this._DataViewTitlePanel.Controls.Add( this._UnitLabel2 );
     this._DataViewTitlePanel.Controls.Add( this._UnitLabel1 );
-    this._DataViewTitlePanel.Controls.Add( this._TargetTempSDTextBox );
-    this._DataViewTitlePanel.Controls.Add( this._TargetRelativeHumidityTextBox );
-    this._DataViewTitlePanel.Controls.Add( this._TargetTemperatureTextBox );
+    this._DataViewTitlePanel.Controls.Add( this._TenthCountTextBox );
+    this._DataViewTitlePanel.Controls.Add( this._HalfCountTextBox );
+    this._DataViewTitlePanel.Controls.Add( this._TargetRemainTextBox );
     this._DataViewTitlePanel.Controls.Add( this._CaptionLabel3 );
     this._DataViewTitlePanel.Controls.Add( this._CaptionLabel2 );
     this._DataViewTitlePanel.Controls.Add( this._CaptionLabel1 );
@@ -393,26 +393,26 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._UnitLabel1.Text = "%";
     this._UnitLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
     //
-    // _TargetTempSDTextBox
+    // _TenthCountTextBox
     //
-    this._TargetTempSDTextBox.Location = new System.Drawing.Point( 224, 56 );
-    this._TargetTempSDTextBox.Name = "_TargetTempSDTextBox";
-    this._TargetTempSDTextBox.Size = new System.Drawing.Size( 56, 19 );
-    this._TargetTempSDTextBox.TabIndex = 7;
+    this._TenthCountTextBox.Location = new System.Drawing.Point( 224, 56 );
+    this._TenthCountTextBox.Name = "_TenthCountTextBox";
+    this._TenthCountTextBox.Size = new System.Drawing.Size( 56, 19 );
+    this._TenthCountTextBox.TabIndex = 7;
     //
-    // _TargetRelativeHumidityTextBox
+    // _HalfCountTextBox
     //
-    this._TargetRelativeHumidityTextBox.Location = new System.Drawing.Point( 224, 32 );
-    this._TargetRelativeHumidityTextBox.Name = "_TargetRelativeHumidityTextBox";
-    this._TargetRelativeHumidityTextBox.Size = new System.Drawing.Size( 56, 19 );
-    this._TargetRelativeHumidityTextBox.TabIndex = 4;
+    this._HalfCountTextBox.Location = new System.Drawing.Point( 224, 32 );
+    this._HalfCountTextBox.Name = "_HalfCountTextBox";
+    this._HalfCountTextBox.Size = new System.Drawing.Size( 56, 19 );
+    this._HalfCountTextBox.TabIndex = 4;
     //
-    // _TargetTemperatureTextBox
+    // _TargetRemainTextBox
     //
-    this._TargetTemperatureTextBox.Location = new System.Drawing.Point( 224, 8 );
-    this._TargetTemperatureTextBox.Name = "_TargetTemperatureTextBox";
-    this._TargetTemperatureTextBox.Size = new System.Drawing.Size( 56, 19 );
-    this._TargetTemperatureTextBox.TabIndex = 1;
+    this._TargetRemainTextBox.Location = new System.Drawing.Point( 224, 8 );
+    this._TargetRemainTextBox.Name = "_TargetRemainTextBox";
+    this._TargetRemainTextBox.Size = new System.Drawing.Size( 56, 19 );
+    this._TargetRemainTextBox.TabIndex = 1;
     //
     // _CaptionLabel3
     //
@@ -563,10 +563,10 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._HeaderPanel.BackgroundImage = ( ( System.Drawing.Image )( resources.GetObject( "_HeaderPanel.BackgroundImage" ) ) );
     this._HeaderPanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
     this._HeaderPanel.Controls.Add( this._TitleCountCaptionLabel );
-    this._HeaderPanel.Controls.Add( this._TitleTempSDLabel );
+    this._HeaderPanel.Controls.Add( this._TitleRateLabel );
     this._HeaderPanel.Controls.Add( this._TitleRateCaptionLabel );
-    this._HeaderPanel.Controls.Add( this._TitleTempDegreeLabel );
-    this._HeaderPanel.Controls.Add( this._TitleHumidityLabel );
+    this._HeaderPanel.Controls.Add( this._TitleNameLabel );
+    this._HeaderPanel.Controls.Add( this._TitleCountLabel );
     this._HeaderPanel.Controls.Add( this._TitleNameCaptionLabel );
     this._HeaderPanel.Dock = System.Windows.Forms.DockStyle.Top;
     this._HeaderPanel.ForeColor = System.Drawing.SystemColors.WindowText;
@@ -585,14 +585,14 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._TitleCountCaptionLabel.Text = "目標回数：";
     this._TitleCountCaptionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
     //
-    // _TitleTempSDLabel
+    // _TitleRateLabel
     //
-    this._TitleTempSDLabel.BackColor = System.Drawing.Color.Transparent;
-    this._TitleTempSDLabel.Location = new System.Drawing.Point( 132, 24 );
-    this._TitleTempSDLabel.Name = "_TitleTempSDLabel";
-    this._TitleTempSDLabel.Size = new System.Drawing.Size( 72, 19 );
-    this._TitleTempSDLabel.TabIndex = 3;
-    this._TitleTempSDLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+    this._TitleRateLabel.BackColor = System.Drawing.Color.Transparent;
+    this._TitleRateLabel.Location = new System.Drawing.Point( 132, 24 );
+    this._TitleRateLabel.Name = "_TitleRateLabel";
+    this._TitleRateLabel.Size = new System.Drawing.Size( 72, 19 );
+    this._TitleRateLabel.TabIndex = 3;
+    this._TitleRateLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
     //
     // _TitleRateCaptionLabel
     //
@@ -604,23 +604,23 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._TitleRateCaptionLabel.Text = "出現率 (1/r)：";
     this._TitleRateCaptionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
     //
-    // _TitleTempDegreeLabel
+    // _TitleNameLabel
     //
-    this._TitleTempDegreeLabel.BackColor = System.Drawing.Color.Transparent;
-    this._TitleTempDegreeLabel.Location = new System.Drawing.Point( 68, 4 );
-    this._TitleTempDegreeLabel.Name = "_TitleTempDegreeLabel";
-    this._TitleTempDegreeLabel.Size = new System.Drawing.Size( 436, 19 );
-    this._TitleTempDegreeLabel.TabIndex = 1;
-    this._TitleTempDegreeLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+    this._TitleNameLabel.BackColor = System.Drawing.Color.Transparent;
+    this._TitleNameLabel.Location = new System.Drawing.Point( 68, 4 );
+    this._TitleNameLabel.Name = "_TitleNameLabel";
+    this._TitleNameLabel.Size = new System.Drawing.Size( 436, 19 );
+    this._TitleNameLabel.TabIndex = 1;
+    this._TitleNameLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
     //
-    // _TitleHumidityLabel
+    // _TitleCountLabel
     //
-    this._TitleHumidityLabel.BackColor = System.Drawing.Color.Transparent;
-    this._TitleHumidityLabel.Location = new System.Drawing.Point( 284, 24 );
-    this._TitleHumidityLabel.Name = "_TitleHumidityLabel";
-    this._TitleHumidityLabel.Size = new System.Drawing.Size( 72, 19 );
-    this._TitleHumidityLabel.TabIndex = 5;
-    this._TitleHumidityLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+    this._TitleCountLabel.BackColor = System.Drawing.Color.Transparent;
+    this._TitleCountLabel.Location = new System.Drawing.Point( 284, 24 );
+    this._TitleCountLabel.Name = "_TitleCountLabel";
+    this._TitleCountLabel.Size = new System.Drawing.Size( 72, 19 );
+    this._TitleCountLabel.TabIndex = 5;
+    this._TitleCountLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
     //
     // _TitleNameCaptionLabel
     //
@@ -728,8 +728,8 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   {
     // The splitter can change the width, so it is read from the control rather than from the
     // stored value.
-    this._left_panel_width = this._MainTreeView.Width;
-    return this._left_panel_width;
+    this._tree_width = this._MainTreeView.Width;
+    return this._tree_width;
   }
 
   /// <summary>
@@ -738,8 +738,8 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <param name="width">ツリービューの幅</param>
   internal void SetTreeWidth( int width )
   {
-    this._left_panel_width = width;
-    this._MainTreeView.Width = this._left_panel_width;
+    this._tree_width = width;
+    this._MainTreeView.Width = this._tree_width;
   }
 
   // ----------------------------------------------------------------------------------
@@ -751,8 +751,8 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal int GetListWidth()
   {
     // The list splitter can change the width, so it is read from the control.
-    this._middle_panel_width = this._DataListView.Width;
-    return this._middle_panel_width;
+    this._list_width = this._DataListView.Width;
+    return this._list_width;
   }
 
   /// <summary>
@@ -761,8 +761,8 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <param name="width">一覧の幅</param>
   internal void SetListWidth( int width )
   {
-    this._middle_panel_width = width;
-    this._DataListView.Width = this._middle_panel_width;
+    this._list_width = width;
+    this._DataListView.Width = this._list_width;
   }
 
   // ----------------------------------------------------------------------------------
@@ -894,9 +894,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
       this._create_tree_view();
 
       // 保存しておいたキーで再度選択
-      if ( this._Season != null )
+      if ( this._SelectedKey != null )
       {
-        this._select_treeview_node_from_season( this._Season );
+        this._select_treeview_node_from_key( this._SelectedKey );
       }
     }
   }
@@ -911,18 +911,18 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   {
     // The key is also stored so that SetSourceTable can reselect this entry after rebuilding the
     // tree.
-    this._Season = this._get_selected_season();
-    return this._Season;
+    this._SelectedKey = this._get_selected_key();
+    return this._SelectedKey;
   }
 
   /// <summary>
   /// キーを指定してデータを選択
   /// </summary>
-  /// <param name="season">選択するデータのキー</param>
-  internal void SetSelectedKey( string season )
+  /// <param name="key">選択するデータのキー</param>
+  internal void SetSelectedKey( string key )
   {
-    this._Season = season;
-    this._select_treeview_node_from_season( this._Season );
+    this._SelectedKey = key;
+    this._select_treeview_node_from_key( this._SelectedKey );
   }
 
   // ----------------------------------------------------------------------------------
@@ -951,15 +951,15 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal void AddNodeSelected( System.EventHandler value )
   {
     // 渡されてきたハンドラを排他処理して設定
-    System.EventHandler value2 = this._mainTreeview_after_select;
-    System.EventHandler value3;
+    System.EventHandler current = this._mainTreeview_after_select;
+    System.EventHandler previous;
     // This is a lock-free add. If another thread replaced the delegate between the read and the
     // exchange, CompareExchange returns the newer value and the combine is retried on it.
     do
     {
-      value3 = value2;
-      value2 = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_select, ( System.EventHandler )Delegate.Combine( value3, value ), value3 );
-    } while ( value2 != value3 );
+      previous = current;
+      current = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_select, ( System.EventHandler )Delegate.Combine( previous, value ), previous );
+    } while ( current != previous );
   }
 
   /// <summary>
@@ -969,15 +969,15 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal void RemoveNodeSelected( System.EventHandler value )
   {
     // 渡されてきたハンドラを排他処理して削除
-    System.EventHandler value2 = this._mainTreeview_after_select;
-    System.EventHandler value3;
+    System.EventHandler current = this._mainTreeview_after_select;
+    System.EventHandler previous;
     do
     {
-      value3 = value2;
+      previous = current;
       // This is the same retry loop for removal. Delegate.Remove returns the list unchanged when
       // the handler is not in it, and returns null when the last handler is removed.
-      value2 = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_select, ( System.EventHandler )Delegate.Remove( value3, value ), value3 );
-    } while ( value2 != value3 );
+      current = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_select, ( System.EventHandler )Delegate.Remove( previous, value ), previous );
+    } while ( current != previous );
   }
 
   // ----------------------------------------------------------------------------------
@@ -989,13 +989,13 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal void AddSelectionCleared( System.EventHandler value )
   {
     // 渡されてきたハンドラを排他処理して設定
-    System.EventHandler value2 = this._mainTreeview_after_deselect;
-    System.EventHandler value3;
+    System.EventHandler current = this._mainTreeview_after_deselect;
+    System.EventHandler previous;
     do
     {
-      value3 = value2;
-      value2 = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_deselect, ( System.EventHandler )Delegate.Combine( value3, value ), value3 );
-    } while ( value2 != value3 );
+      previous = current;
+      current = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_deselect, ( System.EventHandler )Delegate.Combine( previous, value ), previous );
+    } while ( current != previous );
   }
 
   /// <summary>
@@ -1005,13 +1005,13 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal void RemoveSelectionCleared( System.EventHandler value )
   {
     // 渡されてきたハンドラを排他処理して削除
-    System.EventHandler value2 = this._mainTreeview_after_deselect;
-    System.EventHandler value3;
+    System.EventHandler current = this._mainTreeview_after_deselect;
+    System.EventHandler previous;
     do
     {
-      value3 = value2;
-      value2 = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_deselect, ( System.EventHandler )Delegate.Remove( value3, value ), value3 );
-    } while ( value2 != value3 );
+      previous = current;
+      current = System.Threading.Interlocked.CompareExchange<EventHandler>( ref this._mainTreeview_after_deselect, ( System.EventHandler )Delegate.Remove( previous, value ), previous );
+    } while ( current != previous );
   }
 
   #endregion
@@ -1039,7 +1039,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._CMN_ListFontChange.Image = this._ImageList.Images["font_change.ico"];
 
     // 一覧の列幅を調整
-    this._create_SD_rowgraph();
+    this._fit_list_columns();
   }
 
   // ----------------------------------------------------------------------------------
@@ -1201,7 +1201,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
         // Edit follows the editable flag, but delete and the moves do not. The move items also
         // stay enabled at the ends of the list, where the move methods return without doing
         // anything.
-        this._CMN_MODIFY.Enabled = this._set_output_settings;
+        this._CMN_MODIFY.Enabled = this._editable;
         this._CMN_Delete.Enabled = true;
         this._CMN_MoveUp.Enabled = true;
         this._CMN_MoveDown.Enabled = true;
@@ -1517,27 +1517,25 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <returns>確率表</returns>
   internal static DataTable BuildScheduleTable( decimal rate, int period, int row_count )
   {
-    System.Data.DataTable tbl = new System.Data.DataTable( "proability" );
-    tbl.Columns.Add( "number_of_repetitions", typeof( int ) );                          // 回数
-    tbl.Columns.Add( "inverse_r", typeof( string ) );                                    // 回数の表示文字列
-    tbl.Columns.Add( "r_point", typeof( decimal ) );                                     // 出現確率
-    tbl.Columns.Add( "probability_under_uniform_standard_lower_5", typeof( decimal ) );  // 残り確率
-    tbl.Columns.Add( "probability_under_uniform_standard_lower_10", typeof( string ) );  // 出現確率の表示文字列
-    tbl.Columns.Add( "probability_uniformity_lower_10", typeof( string ) );              // 残り確率の表示文字列
-    tbl.Columns.Add( "temperature_difference", typeof( int ) );                          // 抽出対象の行かどうか
+    System.Data.DataTable tbl = new System.Data.DataTable( "probability" );
+    tbl.Columns.Add( "number_of_repetitions", typeof( int ) );  // 回数
+    tbl.Columns.Add( "count_text", typeof( string ) );          // 回数の表示文字列
+    tbl.Columns.Add( "hit_rate", typeof( decimal ) );           // 出現確率
+    tbl.Columns.Add( "remain_rate", typeof( decimal ) );        // 残り確率
+    tbl.Columns.Add( "hit_text", typeof( string ) );            // 出現確率の表示文字列
+    tbl.Columns.Add( "remain_text", typeof( string ) );         // 残り確率の表示文字列
+    tbl.Columns.Add( "period_flag", typeof( int ) );            // 抽出対象の行かどうか
 
-    decimal target = rate;
-    decimal target_count = ( decimal )row_count;
     // Each try misses with chance (rate - 1) / rate, so the miss chance after n tries is that
     // factor raised to n. With rate 4 the miss chance is 0.75, 0.5625 and 0.421875 for tries 1 to
     // 3. A rate of 0 throws DivideByZeroException. A rate of 1 gives a miss chance of 0 from the
     // first row.
-    decimal target_miss = rate - 1;
+    decimal misses = rate - 1;
     decimal miss_rate = new decimal( 0 );
 
     // There is one row per try count, counting from 1. A row_count of 0 returns an empty table
     // that still has all the columns.
-    for ( int index = 0; ( decimal )index < target_count; index++ )
+    for ( int index = 0; index < row_count; index++ )
     {
       int count = index + 1;
       int period_flag = 0;
@@ -1551,13 +1549,13 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
       // 1回も出ない確率を累積
       if ( index == 0 )
       {
-        miss_rate = target_miss / target;
+        miss_rate = misses / rate;
       }
       else
       {
         // Each row multiplies the previous product once instead of computing a power. The rounding
         // of each decimal multiply therefore carries into all later rows.
-        miss_rate *= target_miss / target;
+        miss_rate *= misses / rate;
       }
 
       // Hit and remaining chance are percentages that add up to 100. With rate 4 at 3 tries, hit
@@ -1568,7 +1566,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
       string hit_text = hit_rate.ToString( RateFormat );
       // A hit chance just below 100 rounds to "100" under RateFormat, so the text is pinned to
       // 99.999999, and one just above 0 to 0.000001, and the list never shows certainty. Only the
-      // text changes; r_point keeps the exact value.
+      // text changes; hit_rate keeps the exact value.
       if ( hit_text == "100" || hit_text == "100.000000" )
       {
         hit_text = "99.999999";
@@ -1589,12 +1587,12 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
       DataRow nrow = tbl.NewRow();
       nrow["number_of_repetitions"] = count;
-      nrow["inverse_r"] = count.ToString() + "回";
-      nrow["r_point"] = hit_rate;
-      nrow["probability_under_uniform_standard_lower_5"] = remain_rate;
-      nrow["probability_under_uniform_standard_lower_10"] = hit_text + "%";
-      nrow["probability_uniformity_lower_10"] = remain_text + "%";
-      nrow["temperature_difference"] = period_flag;
+      nrow["count_text"] = count.ToString() + "回";
+      nrow["hit_rate"] = hit_rate;
+      nrow["remain_rate"] = remain_rate;
+      nrow["hit_text"] = hit_text + "%";
+      nrow["remain_text"] = remain_text + "%";
+      nrow["period_flag"] = period_flag;
       tbl.Rows.Add( nrow );
     }
     return tbl;
@@ -1607,11 +1605,11 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// </summary>
   /// <param name="kind">1:抽出対象の行の条件、0:回数の並び順</param>
   /// <returns>Select に渡す文字列</returns>
-  internal static string concatenateLaneLights( int kind )
+  internal static string scheduleSelectText( int kind )
   {
     if ( kind == 1 )
     {
-      return "temperature_difference = 1";
+      return "period_flag = 1";
     }
     return "number_of_repetitions";
   }
@@ -1648,14 +1646,14 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
       // 確率表を作成
       DataTable dt = ScheduleBrowser.BuildScheduleTable( rate, period, row_count );
-      // The decimal remaining chance is held in probability_under_uniform_standard_lower_5. Only
-      // rows where it is below 50 reach the list and the chart, sorted by try count. The same
+      // The decimal remaining chance is held in remain_rate. Only rows where it is below 50 reach
+      // the list and the chart, sorted by try count. The same
       // filter and sort strings are reused for the chart view below, so both uses change together.
-      string filter = "probability_under_uniform_standard_lower_5" + "<'50'";
+      string filter = "remain_rate" + "<'50'";
       string sort = "number_of_repetitions";
       DataRow[] rows = dt.Select( filter, sort );
-      bool find = false;
-      bool find2 = false;
+      bool target_found = false;
+      bool after_target = false;
 
       for ( int index = 0; index < rows.Length; index++ )
       {
@@ -1665,15 +1663,15 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
         string over_point = string.Empty;
 
         // 目標回数に達した最初の行に印を付ける
-        if ( !find && target_count <= repeat )
+        if ( !target_found && target_count <= repeat )
         {
           over_point = "50%=>";
           selectFlag = true;
-          find = true;
+          target_found = true;
         }
-        string count_text = row["inverse_r"].ToString();
-        string hit_text = row["probability_under_uniform_standard_lower_10"].ToString();
-        string remain_text = row["probability_uniformity_lower_10"].ToString();
+        string count_text = row["count_text"].ToString();
+        string hit_text = row["hit_text"].ToString();
+        string remain_text = row["remain_text"].ToString();
         string[] columns = new string[4] { over_point, count_text, hit_text, remain_text };
 
         // 一覧用データの作成
@@ -1686,7 +1684,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
         }
 
         // 目標回数より後の行は色を変えて表示
-        if ( find2 )
+        if ( after_target )
         {
           // Rows after the marked one are red when highlighting is on, and blue otherwise.
           if ( highlight_flag )
@@ -1699,20 +1697,19 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
           }
         }
 
-        // find2 is set after the colour check, so colouring starts on the row after the marked
-        // one, never on the marked row itself.
-        if ( find )
+        // after_target is set after the colour check, so colouring starts on the row after the
+        // marked one, never on the marked row itself.
+        if ( target_found )
         {
-          find2 = true;
+          after_target = true;
         }
       }
 
       // Widths are fitted after the rows are in, because auto width follows the content.
-      this._create_SD_rowgraph();
+      this._fit_list_columns();
 
       // データコピー
-      DataTable tmp = dt.Copy();
-      DataView view = tmp.DefaultView;
+      DataView view = dt.Copy().DefaultView;
       view.RowFilter = filter;
       view.Sort = sort;
 
@@ -1733,7 +1730,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <summary>
   /// 一覧の列幅を調整する
   /// </summary>
-  private void _create_SD_rowgraph()
+  private void _fit_list_columns()
   {
     // 最終列の幅が広がらないよう一時的に列を追加して調整します
     ColumnHeader dummy_data_column_header = this._DataListView.Columns.Add( string.Empty );
@@ -1753,9 +1750,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   {
     if ( dt == null )
     {
-      this._TargetTemperatureTextBox.Text = string.Empty;
-      this._TargetRelativeHumidityTextBox.Text = string.Empty;
-      this._TargetTempSDTextBox.Text = string.Empty;
+      this._TargetRemainTextBox.Text = string.Empty;
+      this._HalfCountTextBox.Text = string.Empty;
+      this._TenthCountTextBox.Text = string.Empty;
       return;
     }
 
@@ -1783,7 +1780,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     {
       DataRow row = dt.Rows[index];
       int n = Convert.ToInt32( row["number_of_repetitions"] );
-      decimal remain_rate = Convert.ToDecimal( row["probability_under_uniform_standard_lower_5"] );
+      decimal remain_rate = Convert.ToDecimal( row["remain_rate"] );
 
       // 目標回数に達した時の残り確率を取得
       if ( !target_find && target_find_condition <= n )
@@ -1820,17 +1817,15 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     // are always shown.
     if ( show_target_rate )
     {
-      this._TargetTemperatureTextBox.Text = text_target_rate;
+      this._TargetRemainTextBox.Text = text_target_rate;
     }
     else
     {
-      this._TargetTemperatureTextBox.Text = string.Empty;
+      this._TargetRemainTextBox.Text = string.Empty;
     }
 
-    // Going by the captions beside them, this box holds the count where the remaining chance first
-    // drops below 50%. _TargetTempSDTextBox holds the count for below 10%.
-    this._TargetRelativeHumidityTextBox.Text = text_half_count;
-    this._TargetTempSDTextBox.Text = text_tenth_count;
+    this._HalfCountTextBox.Text = text_half_count;
+    this._TenthCountTextBox.Text = text_tenth_count;
   }
 
   // ----------------------------------------------------------------------------------
@@ -1862,8 +1857,8 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     this._PlotChart.Series[0].XValueType = System.Windows.Forms.DataVisualization.Charting.ChartValueType.String;
     // X values are text such as "12回", so the axis treats the points as categories in row order
     // rather than as numbers. Y is the remaining chance in percent.
-    this._PlotChart.Series[0].XValueMember = "inverse_r";
-    this._PlotChart.Series[0].YValueMembers = "probability_under_uniform_standard_lower_5";
+    this._PlotChart.Series[0].XValueMember = "count_text";
+    this._PlotChart.Series[0].YValueMembers = "remain_rate";
     this._PlotChart.Series[0].MarkerStyle = System.Windows.Forms.DataVisualization.Charting.MarkerStyle.Circle;
     this._PlotChart.Series[0].IsVisibleInLegend = false;
 
@@ -1880,13 +1875,13 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal void ClearDisplay()
   {
     // タイトル欄にあるデータをクリア
-    this._TitleTempDegreeLabel.Text = string.Empty;
-    this._TitleTempSDLabel.Text = string.Empty;
-    this._TitleHumidityLabel.Text = string.Empty;
+    this._TitleNameLabel.Text = string.Empty;
+    this._TitleRateLabel.Text = string.Empty;
+    this._TitleCountLabel.Text = string.Empty;
 
-    this._TargetTemperatureTextBox.Text = string.Empty;
-    this._TargetTempSDTextBox.Text = string.Empty;
-    this._TargetRelativeHumidityTextBox.Text = string.Empty;
+    this._TargetRemainTextBox.Text = string.Empty;
+    this._TenthCountTextBox.Text = string.Empty;
+    this._HalfCountTextBox.Text = string.Empty;
 
     // 一覧をクリア
     System.Data.DataTable dt;
@@ -1907,7 +1902,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// 選択中データのキーの取得
   /// </summary>
   /// <returns>選択中データのキー</returns>
-  private string _get_selected_season()
+  private string _get_selected_key()
   {
     string ret = string.Empty;
     if ( this._MainTreeView.SelectedNode != null )
@@ -1924,8 +1919,8 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <summary>
   /// キーが一致するノードを選択する
   /// </summary>
-  /// <param name="season">選択するデータのキー</param>
-  private void _select_treeview_node_from_season( string season )
+  /// <param name="key">選択するデータのキー</param>
+  private void _select_treeview_node_from_key( string key )
   {
     for ( int index = 0; index < this._MainTreeView.Nodes.Count; index++ )
     {
@@ -1934,7 +1929,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
       DataRow node_row = ( DataRow )node.Tag;
 
       // Keys are compared as text, and the first matching node wins.
-      if ( season == node_row[ColumnNames.processing_id].ToString() )
+      if ( key == node_row[ColumnNames.processing_id].ToString() )
       {
         this._MainTreeView.SelectedNode = node;
         node.EnsureVisible();
@@ -1956,7 +1951,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     // MoveSelectedUp and MoveSelectedDown set this flag so that their Remove, Insert and reselect
     // steps do not redraw the list and chart. This return sits before the try, so no selection
     // event is raised during a move either.
-    if ( this._after_execute_sorting ) return;
+    if ( this._moving_node ) return;
 
     try
     {
@@ -1970,27 +1965,27 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
         }
 
         DataRow row = ( DataRow )selected_node.Tag;
-        string season = row[ColumnNames.processing_id].ToString();
+        string key = row[ColumnNames.processing_id].ToString();
         string node_name = row[ColumnNames.dataset_name].ToString();
         // Convert.ToDecimal throws on DBNull, and the catch below turns that into ClearDisplay. So
         // rate.Value is only reached when the row holds a value. This column supplies the 1-in-N
         // denominator, and the next one supplies the target count.
-        decimal? rate = Convert.ToDecimal( row[ColumnNames.expected_average_temperature] );
-        decimal? target = Convert.ToDecimal( row[ColumnNames.expected_temperature_standard_deviation] );
+        decimal? rate = Convert.ToDecimal( row[ColumnNames.rate] );
+        decimal? target = Convert.ToDecimal( row[ColumnNames.target_count] );
         bool highlight_flag = false;
-        string highlight_flag_string = Convert.ToString( row[ColumnNames.culc_humidity_flag] );
+        string highlight_flag_string = Convert.ToString( row[ColumnNames.highlight_flag] );
         bool.TryParse( highlight_flag_string, out highlight_flag );
 
-        this._TitleTempDegreeLabel.Text = node_name;
-        this._TitleTempSDLabel.Text = string.Empty;
+        this._TitleNameLabel.Text = node_name;
+        this._TitleRateLabel.Text = string.Empty;
         if ( rate.HasValue )
         {
-          this._TitleTempSDLabel.Text = "T = " + rate.Value.ToString( ScheduleBrowser.RateFormat );
+          this._TitleRateLabel.Text = "T = " + rate.Value.ToString( ScheduleBrowser.RateFormat );
         }
-        this._TitleHumidityLabel.Text = string.Empty;
+        this._TitleCountLabel.Text = string.Empty;
         if ( target.HasValue )
         {
-          this._TitleHumidityLabel.Text = target.Value.ToString( ScheduleBrowser.AmountFormat ) + "回";
+          this._TitleCountLabel.Text = target.Value.ToString( ScheduleBrowser.AmountFormat ) + "回";
         }
 
         // 確率表を作成して表示する
@@ -1998,7 +1993,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
         DataTable dt_chart;
         this._create_plot_table
         (
-          season,
+          key,
           node_name,
           rate.Value,
           this._period,
@@ -2042,30 +2037,30 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     bool pin_flag = false;
 
     // 編集フォーム作成
-    NumericInputForm dsm = new NumericInputForm();
+    NumericInputForm dialog = new NumericInputForm();
     try
     {
       // 表示する項目を編集フォームに設定する
-      dsm.Name( dataset_name );
-      dsm.FirstValue( rate );
-      dsm.SecondValue( target );
-      dsm.SecondChecked( highlight_flag );
-      dsm.FirstChecked( pin_flag );
+      dialog.Name( dataset_name );
+      dialog.FirstValue( rate );
+      dialog.SecondValue( target );
+      dialog.SecondChecked( highlight_flag );
+      dialog.FirstChecked( pin_flag );
 
       // ダイアログを開始
-      if ( System.Windows.Forms.DialogResult.Cancel == dsm.ShowDialog( this ) ) return;
+      if ( System.Windows.Forms.DialogResult.Cancel == dialog.ShowDialog( this ) ) return;
 
       // 入力値を取得
-      dataset_name = dsm.Name();
-      rate = dsm.FirstValue();
-      target = dsm.SecondValue();
-      highlight_flag = dsm.SecondChecked();
-      pin_flag = dsm.FirstChecked();
+      dataset_name = dialog.Name();
+      rate = dialog.FirstValue();
+      target = dialog.SecondValue();
+      highlight_flag = dialog.SecondChecked();
+      pin_flag = dialog.FirstChecked();
     }
     finally
     {
       // 編集フォーム破棄
-      dsm.Dispose();
+      dialog.Dispose();
     }
 
     // データテーブルに項目を書き込む
@@ -2082,9 +2077,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     row[ColumnNames.processing_id] = processing_id;
     row[ColumnNames.dataset_name] = dataset_name;
     row[ColumnNames.display_index] = display_index;
-    row[ColumnNames.expected_average_temperature] = rate;
-    row[ColumnNames.expected_temperature_standard_deviation] = target;
-    row[ColumnNames.culc_humidity_flag] = highlight_flag;
+    row[ColumnNames.rate] = rate;
+    row[ColumnNames.target_count] = target;
+    row[ColumnNames.highlight_flag] = highlight_flag;
     row[ColumnNames.auxiliary_info_flag] = pin_flag;
     this._DataTable.Rows.Add( row );
 
@@ -2116,7 +2111,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     System.Nullable<decimal> target = null;
     try
     {
-      rate = new System.Nullable<decimal>( System.Convert.ToDecimal( sel_row[ColumnNames.expected_average_temperature] ) );
+      rate = new System.Nullable<decimal>( System.Convert.ToDecimal( sel_row[ColumnNames.rate] ) );
     }
     catch
     {
@@ -2124,7 +2119,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     }
     try
     {
-      target = new System.Nullable<decimal>( System.Convert.ToDecimal( sel_row[ColumnNames.expected_temperature_standard_deviation] ) );
+      target = new System.Nullable<decimal>( System.Convert.ToDecimal( sel_row[ColumnNames.target_count] ) );
     }
     catch
     {
@@ -2133,36 +2128,36 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     // bool.TryParse sets the flag to false whenever the text does not parse, so this initial true
     // never survives that call.
     bool highlight_flag = true;
-    string highlight_flag_string = System.Convert.ToString( sel_row[ColumnNames.culc_humidity_flag] );
+    string highlight_flag_string = System.Convert.ToString( sel_row[ColumnNames.highlight_flag] );
     bool.TryParse( highlight_flag_string, out highlight_flag );
     bool pin_flag = false;
     string pin_flag_string = System.Convert.ToString( sel_row[ColumnNames.auxiliary_info_flag] );
     bool.TryParse( pin_flag_string, out pin_flag );
 
     // 編集画面を開始
-    NumericInputForm dsm = new NumericInputForm();
+    NumericInputForm dialog = new NumericInputForm();
     try
     {
-      dsm.Name( dataset_name );
-      dsm.FirstValue( rate );
-      dsm.SecondValue( target );
-      dsm.SecondChecked( highlight_flag );
-      dsm.FirstChecked( pin_flag );
+      dialog.Name( dataset_name );
+      dialog.FirstValue( rate );
+      dialog.SecondValue( target );
+      dialog.SecondChecked( highlight_flag );
+      dialog.FirstChecked( pin_flag );
 
       // ダイアログ開始
-      if ( DialogResult.Cancel == dsm.ShowDialog( this ) ) return;
+      if ( DialogResult.Cancel == dialog.ShowDialog( this ) ) return;
 
       // 結果を取得
-      dataset_name = dsm.Name();
-      rate = dsm.FirstValue();
-      target = dsm.SecondValue();
-      highlight_flag = dsm.SecondChecked();
-      pin_flag = dsm.FirstChecked();
+      dataset_name = dialog.Name();
+      rate = dialog.FirstValue();
+      target = dialog.SecondValue();
+      highlight_flag = dialog.SecondChecked();
+      pin_flag = dialog.FirstChecked();
     }
     finally
     {
       // 編集フォーム破棄
-      dsm.Dispose();
+      dialog.Dispose();
     }
 
     // アイコンを決定
@@ -2174,9 +2169,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
     // ノードに持たせているデータに新しい値を設定する
     sel_row[ColumnNames.dataset_name] = dataset_name;
-    sel_row[ColumnNames.expected_average_temperature] = rate;
-    sel_row[ColumnNames.expected_temperature_standard_deviation] = target;
-    sel_row[ColumnNames.culc_humidity_flag] = highlight_flag;
+    sel_row[ColumnNames.rate] = rate;
+    sel_row[ColumnNames.target_count] = target;
+    sel_row[ColumnNames.highlight_flag] = highlight_flag;
     sel_row[ColumnNames.auxiliary_info_flag] = pin_flag;
 
     sel_node.Text = dataset_name;
@@ -2199,9 +2194,9 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
     // メッセージボックスに渡す内容
     DataRow input_row = ( DataRow )sel_node.Tag;
-    string _dataset_name = input_row[ColumnNames.dataset_name].ToString();
+    string dataset_name = input_row[ColumnNames.dataset_name].ToString();
     string message = string.Empty;
-    message = message + "保存している" + _dataset_name + "を削除しますか？";
+    message = message + "保存している" + dataset_name + "を削除しますか？";
     message += "\r\n" + "\r\n" + "※この操作は取り消せません";
 
     // メッセージボックス開始
@@ -2236,7 +2231,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
 
     try
     {
-      this._after_execute_sorting = true;
+      this._moving_node = true;
       this._MainTreeView.BeginUpdate();
 
       this._MainTreeView.Nodes.Remove( sel_node );
@@ -2248,7 +2243,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     {
       // The selection ends on the node it started on, so the skipped redraw still leaves the
       // display current.
-      this._after_execute_sorting = false;
+      this._moving_node = false;
       this._MainTreeView.EndUpdate();
     }
   }
@@ -2273,7 +2268,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     try
     {
       // 移動中は表示更新しない
-      this._after_execute_sorting = true;
+      this._moving_node = true;
       this._MainTreeView.BeginUpdate();
 
       this._MainTreeView.Nodes.Remove( sel_node );
@@ -2284,7 +2279,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     finally
     {
       // The guard is cleared before EndUpdate, so later selections redraw normally.
-      this._after_execute_sorting = false;
+      this._moving_node = false;
       this._MainTreeView.EndUpdate();
     }
   }
@@ -2352,22 +2347,22 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
     Font font = this.Font;
     Color forecolor = System.Drawing.Color.Silver;
 
-    FontColorDialog skff = new FontColorDialog();
+    FontColorDialog dialog = new FontColorDialog();
     try
     {
-      skff.SetFont( font );
-      skff.SetColor( forecolor );
+      dialog.SetFont( font );
+      dialog.SetColor( forecolor );
 
       // ダイアログ開始
-      if ( DialogResult.Cancel == skff.ShowDialog( this ) ) return;
+      if ( DialogResult.Cancel == dialog.ShowDialog( this ) ) return;
 
       // 結果を取得
-      font = skff.GetFont();
-      forecolor = skff.GetColor();
+      font = dialog.GetFont();
+      forecolor = dialog.GetColor();
     }
     finally
     {
-      skff.Dispose();
+      dialog.Dispose();
     }
 
     // 印刷実行
@@ -2430,38 +2425,38 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   /// <param name="forecolor">文字色</param>
   private void _print_custom( DataTable dt, ColumnAlignment[] columns_style, Color[,] line_colors, Font font, Color forecolor )
   {
-    PrintPreviewForm plf = new PrintPreviewForm();
+    PrintPreviewForm dialog = new PrintPreviewForm();
     try
     {
-      plf.Set_PrintHeader( true );
-      plf.Set_DataSource( dt );
-      plf.Set_ColumnAlignments( columns_style );
-      plf.Set_CellColors( line_colors );
-      plf.Set_PaperKind( System.Drawing.Printing.PaperKind.A4 );
+      dialog.Set_PrintHeader( true );
+      dialog.Set_DataSource( dt );
+      dialog.Set_ColumnAlignments( columns_style );
+      dialog.Set_CellColors( line_colors );
+      dialog.Set_PaperKind( System.Drawing.Printing.PaperKind.A4 );
 
       // 文字色
-      plf.Set_ForeColor( forecolor );
-      plf.Set_LineColor( Color.DimGray );
+      dialog.Set_ForeColor( forecolor );
+      dialog.Set_LineColor( Color.DimGray );
 
       // 見出し文字の有無、文字列
-      plf.Set_ShowSummary( true );
+      dialog.Set_ShowSummary( true );
       // The printed heading is the data name shown in the header.
-      plf.Set_Summary( this._TitleTempDegreeLabel.Text );
+      dialog.Set_Summary( this._TitleNameLabel.Text );
 
       // フォント、余白、行間
-      plf.Set_HeaderFont( font );
-      plf.Set_Margins( new System.Drawing.Printing.Margins( AppResources.margin_of_printing, AppResources.margin_of_printing, AppResources.margin_of_printing, AppResources.margin_of_printing ) );
-      plf.Set_Font( font );
-      plf.Set_LineSpacing( 2f );
+      dialog.Set_HeaderFont( font );
+      dialog.Set_Margins( new System.Drawing.Printing.Margins( AppResources.margin_of_printing, AppResources.margin_of_printing, AppResources.margin_of_printing, AppResources.margin_of_printing ) );
+      dialog.Set_Font( font );
+      dialog.Set_LineSpacing( 2f );
 
       // 画面中央に表示
-      plf.StartPosition = FormStartPosition.CenterScreen;
-      plf.ShowDialog( this );
+      dialog.StartPosition = FormStartPosition.CenterScreen;
+      dialog.ShowDialog( this );
     }
     finally
     {
       // Form破棄
-      plf.Dispose();
+      dialog.Dispose();
     }
   }
 
@@ -2483,7 +2478,7 @@ public sealed class ScheduleBrowser : System.Windows.Forms.UserControl
   internal void SetEditable( bool flag )
   {
     // The tree menu's Opening handler also reads this flag and enables edit only when it is true.
-    this._set_output_settings = flag;
+    this._editable = flag;
     this._CMN_ADD.Enabled = flag;
     this._CMN_MODIFY.Enabled = flag;
   }

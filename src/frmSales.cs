@@ -25,9 +25,9 @@ public class frmSales : StatusBarForm
         dt.Columns.Add(ColumnNames.processing_id, typeof(string));
         dt.Columns.Add(ColumnNames.dataset_name, typeof(string));
         dt.Columns.Add(ColumnNames.display_index, typeof(int));
-        dt.Columns.Add(ColumnNames.expected_average_temperature, typeof(decimal));
-        dt.Columns.Add(ColumnNames.expected_temperature_standard_deviation, typeof(decimal));
-        dt.Columns.Add(ColumnNames.culc_humidity_flag, typeof(bool));
+        dt.Columns.Add(ColumnNames.rate, typeof(decimal));
+        dt.Columns.Add(ColumnNames.target_count, typeof(decimal));
+        dt.Columns.Add(ColumnNames.highlight_flag, typeof(bool));
         dt.Columns.Add(ColumnNames.auxiliary_info_flag, typeof(bool));
         dt.Columns.Add(ColumnNames.Machine, typeof(string)).DefaultValue = ColumnNames.cMachine;
 

@@ -52,7 +52,7 @@ public class ScheduleBrowserTests
             Assert.True(nameFocused);
             TreeNode node = Modal.Tree(main).SelectedNode;
             Assert.Equal("A 100.00 50 True False data_table_img.ico", node.Text + " " + Values(node) + " " + node.ImageKey);
-            Assert.Equal("A", F<Label>(main, "_TitleTempDegreeLabel").Text);
+            Assert.Equal("A", F<Label>(main, "_TitleNameLabel").Text);
         }
     }
 
@@ -66,7 +66,7 @@ public class ScheduleBrowserTests
             foreach (bool highlight in new[] { true, false })
             {
                 Modal.Tree(main).SelectedNode = Modal.Tree(main).Nodes[highlight ? 0 : 1];
-                Assert.Equal((highlight ? "A" : "B") + "|T = 100|100回", F<Label>(main, "_TitleTempDegreeLabel").Text + "|" + F<Label>(main, "_TitleTempSDLabel").Text + "|" + F<Label>(main, "_TitleHumidityLabel").Text);
+                Assert.Equal((highlight ? "A" : "B") + "|T = 100|100回", F<Label>(main, "_TitleNameLabel").Text + "|" + F<Label>(main, "_TitleRateLabel").Text + "|" + F<Label>(main, "_TitleCountLabel").Text);
                 ListView list = List(main);
                 Assert.Equal(332, list.Items.Count);
                 Assert.Equal(new[] { "", "69回", "50.016297%", "49.983703%" }, Texts(list.Items[0]));
@@ -78,10 +78,10 @@ public class ScheduleBrowserTests
                     Assert.Equal(i == 31 ? "50%=> mark_img.ico" : " ", item.Text + " " + item.ImageKey);
                     Assert.Equal(i <= 31 ? list.ForeColor : highlight ? Color.Red : Color.Blue, item.ForeColor);
                 }
-                Assert.Equal(highlight ? "36.603234" : "", F<TextBox>(main, "_TargetTemperatureTextBox").Text);
-                Assert.Equal("69 230", F<TextBox>(main, "_TargetRelativeHumidityTextBox").Text + " " + F<TextBox>(main, "_TargetTempSDTextBox").Text);
+                Assert.Equal(highlight ? "36.603234" : "", F<TextBox>(main, "_TargetRemainTextBox").Text);
+                Assert.Equal("69 230", F<TextBox>(main, "_HalfCountTextBox").Text + " " + F<TextBox>(main, "_TenthCountTextBox").Text);
                 DataTable chart = (DataTable)F<System.Windows.Forms.DataVisualization.Charting.Chart>(main, "_PlotChart").DataSource;
-                Assert.Equal("332 69回 400回", chart.Rows.Count + " " + chart.Rows[0]["inverse_r"] + " " + chart.Rows[331]["inverse_r"]);
+                Assert.Equal("332 69回 400回", chart.Rows.Count + " " + chart.Rows[0]["count_text"] + " " + chart.Rows[331]["count_text"]);
             }
         }
     }
@@ -106,7 +106,7 @@ public class ScheduleBrowserTests
             Assert.Equal("A 100.00 50 True False", shown);
             TreeNode node = tree.Nodes[0];
             Assert.Equal("B 4.00 3 False True pin_img.ico pin_img.ico", node.Text + " " + Values(node) + " " + node.ImageKey + " " + node.SelectedImageKey);
-            Assert.Equal("B T = 4 3回", F<Label>(main, "_TitleTempDegreeLabel").Text + " " + F<Label>(main, "_TitleTempSDLabel").Text + " " + F<Label>(main, "_TitleHumidityLabel").Text);
+            Assert.Equal("B T = 4 3回", F<Label>(main, "_TitleNameLabel").Text + " " + F<Label>(main, "_TitleRateLabel").Text + " " + F<Label>(main, "_TitleCountLabel").Text);
         }
     }
 
@@ -122,7 +122,7 @@ public class ScheduleBrowserTests
             Modal.Call(tree, typeof(TreeView), "OnAfterLabelEdit", new NodeLabelEditEventArgs(node, "Renamed"));
             Modal.Call(tree, typeof(TreeView), "OnAfterLabelEdit", empty);
             Assert.True(empty.CancelEdit);
-            Assert.Equal("Renamed Renamed Renamed", node.Text + " " + Row(node)[ColumnNames.dataset_name] + " " + F<Label>(main, "_TitleTempDegreeLabel").Text);
+            Assert.Equal("Renamed Renamed Renamed", node.Text + " " + Row(node)[ColumnNames.dataset_name] + " " + F<Label>(main, "_TitleNameLabel").Text);
         }
     }
 
@@ -146,7 +146,7 @@ public class ScheduleBrowserTests
 
             // The last one deleted: nothing of it stays on show.
             Modal.Run(() => Click(main, "_CMN_Delete"), Modal.Box(DialogResult.OK, questions));
-            Assert.Equal("0 0 ", tree.Nodes.Count + " " + List(main).Items.Count + " " + F<Label>(main, "_TitleTempDegreeLabel").Text);
+            Assert.Equal("0 0 ", tree.Nodes.Count + " " + List(main).Items.Count + " " + F<Label>(main, "_TitleNameLabel").Text);
         }
     }
 
@@ -248,11 +248,11 @@ public class ScheduleBrowserTests
         for (int i = 0; i < 3; i++)
         {
             DataRow r = t.Rows[i];
-            Assert.Equal(expected[i], r["inverse_r"] + " " + ((decimal)r["probability_under_uniform_standard_lower_5"]).ToString("0.######") + " " + r["probability_under_uniform_standard_lower_10"] + " " + r[ColumnNames.LaneLight] + " " + r["temperature_difference"]);
+            Assert.Equal(expected[i], r["count_text"] + " " + ((decimal)r["remain_rate"]).ToString("0.######") + " " + r["hit_text"] + " " + r[ColumnNames.remain_text] + " " + r["period_flag"]);
         }
         // Far past the odds the texts stop short of certainty.
         DataRow last = ScheduleBrowser.BuildScheduleTable(4, 1, 100).Rows[99];
-        Assert.Equal("99.999999% 0.000001%", last["probability_under_uniform_standard_lower_10"] + " " + last[ColumnNames.LaneLight]);
+        Assert.Equal("99.999999% 0.000001%", last["hit_text"] + " " + last[ColumnNames.remain_text]);
     }
 
     [Fact]
