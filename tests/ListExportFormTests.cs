@@ -9,8 +9,8 @@ using System.Windows.Forms;
 using Xunit;
 
 /// <summary>
-/// The list window (issue 4) as frmSales opens it from its toolbar (period 10, 400 steps: 40 step
-/// columns after name, rate and target). Remaining chance at try 10: 90.438208% for rate 100,
+/// The list window as frmSales opens it from its toolbar (period 10, 400 steps: 40 step columns
+/// after name, rate and target). Remaining chance at try 10: 90.438208% for rate 100,
 /// 5.631351% for rate 4.
 /// </summary>
 public class ListExportFormTests

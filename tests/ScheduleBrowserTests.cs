@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Xunit;
 
 /// <summary>
-/// The schedule browser (issue 3) as frmSales places it: jobs from the tree's and the list's
+/// The schedule browser as frmSales places it: jobs from the tree's and the list's
 /// menus, then the rules they rest on. Chances for rate 100: under 50% from try 69 (49.983703%),
 /// 36.603234% left at try 100, under 10% from try 230; 332 of 400 tries are under 50%.
 /// </summary>
