@@ -32,7 +32,7 @@ internal sealed class CalendarControl : UserControl
         // These defaults must be set before InitializeCalendar, which reads headerColor and
         // frameColor for the panel colours.
         displayMode = CalendarLanguage.Portuguese;
-        hovering = true;
+        hoverOutsideMonth = true;
         selectOnClick = true;
         frameColor = Color.FromArgb(127, 157, 185);
         headerColor = System.Drawing.Color.Silver;
@@ -298,14 +298,14 @@ internal sealed class CalendarControl : UserControl
     {
         var celula = (CalendarDay)sender;
 
-        // hovering is true over adjacent-month cells and false over in-month cells.
+        // hoverOutsideMonth is true over adjacent-month cells and false over in-month cells.
         if (celula.GetState() == CellState.OtherMonth)
         {
-            hovering = true;
+            hoverOutsideMonth = true;
         }
         else
         {
-            hovering = false;
+            hoverOutsideMonth = false;
         }
 
         OnMouseEnter(e);
@@ -323,7 +323,7 @@ internal sealed class CalendarControl : UserControl
     private DateTime selectedDate;
     private Size calendarSize;
     private CalendarMonth calendarModel;
-    private bool hovering;
+    private bool hoverOutsideMonth;
     private bool selectOnClick;
 
     private void RaiseMonthChanged(object sender, MonthChangedEventArgs e)
@@ -495,9 +495,9 @@ internal sealed class CalendarControl : UserControl
         return calendarModel;
     }
 
-    public bool IsHovering()
+    public bool IsHoverOutsideMonth()
     {
-        return hovering;
+        return hoverOutsideMonth;
     }
 
     public bool IsSelectOnClick()

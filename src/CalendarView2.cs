@@ -40,7 +40,7 @@ internal sealed class CalendarView2 : UserControl {
     private DateTime selectedDate;
     private Size preferredSize;
     private CalendarMonth calendarMonth;
-    private bool dayEnabled;
+    private bool hoverOutsideMonth;
     private bool showSelection;
     private ImageList dayImages;
     private bool allowDaySelection;
@@ -52,7 +52,7 @@ internal sealed class CalendarView2 : UserControl {
     public CalendarView2() {
         InitializeComponent();
         dayNameStyle = CalendarLanguage.English;
-        dayEnabled = true;
+        hoverOutsideMonth = true;
         showSelection = false;
         allowDaySelection = true;
         gridBackColor = Color.FromArgb(127, 157, 185);
@@ -220,15 +220,15 @@ internal sealed class CalendarView2 : UserControl {
     }
 
     /// <summary>
-    /// GetDayEnabled reports the last cell the pointer entered: true over an other-month cell,
-    /// false over a day of the shown month.
+    /// GetHoverOutsideMonth reports the last cell the pointer entered: true over an other-month
+    /// cell, false over a day of the shown month.
     /// </summary>
     private void Day_MouseEnter(object sender, System.EventArgs e) {
         CalendarDay day = (CalendarDay)sender;
         if (day.GetState() == CellState.OtherMonth) {
-            dayEnabled = true;
+            hoverOutsideMonth = true;
         } else { 
-            dayEnabled = false;
+            hoverOutsideMonth = false;
         }
 
         this.OnMouseEnter(e);
@@ -422,8 +422,8 @@ internal sealed class CalendarView2 : UserControl {
         return calendarMonth;
     }
 
-    public bool GetDayEnabled() {
-        return dayEnabled;
+    public bool GetHoverOutsideMonth() {
+        return hoverOutsideMonth;
     }
 
     public bool GetShowSelection() {
